@@ -1,0 +1,26 @@
+using System;
+using RestSharp.Deserializers;
+
+namespace Ixnovia.Company.Datev.Communicator.Accounting
+{
+    public class CreditorAccountingInformation
+    {
+        [DeserializeAs(Name = "alternative_contact_person")]
+        public string AlternativeContactPerson { get; set; } = "";
+
+        [DeserializeAs(Name = "client_bank_position")]
+        public int ClientBankPosition { get; set; }
+
+        [DeserializeAs(Name = "clerk")] public string Clerk { get; set; } = "";
+        [DeserializeAs(Name = "contact_person")] public string ContactPerson { get; set; } = "";
+        [DeserializeAs(Name = "currency_management")] public string CurrencyManagement { get; set; } = "";
+        [DeserializeAs(Name = "is_insolvent")] public bool IsInsolvent { get; set; }
+        [DeserializeAs(Name = "is_various_account")] public bool IsVariousAccount { get; set; }
+        [DeserializeAs(Name = "language")] public string Language { get; set; } = "";
+        [DeserializeAs(Name = "output_destination")] public string OutputDestination { get; set; } = "";
+        [DeserializeAs(Name = "Term_of_payment_id")] public int TermOfPaymentId { get; set; }
+        [DeserializeAs(Name = "payment_medium")] public string PaymentMedium { get; set; } = "";
+        [DeserializeAs(Name = "tax_number")] public string TaxNumber { get; set; } = "";
+        [DeserializeAs(Name = "temp_payment_block")] public DateTime TempPaymentBlock { get; set; } = new DateTime();
+    } //class end
+}
