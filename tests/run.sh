@@ -4,7 +4,7 @@
 set -u
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
-dotnet build ELODatevCommunicator.sln -c Release -nologo -v q || exit 2
+dotnet build ELODatevCommunicator.slnx -c Release -nologo -v q || exit 2
 RUNNER="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 RESULT=tests/bin/Release/net48/TestResults.xml
 rm -f "$RESULT"

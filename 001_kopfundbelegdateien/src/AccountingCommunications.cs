@@ -48,30 +48,6 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     }
 
     /// <summary>
-    /// Class for periodic time period specifications
-    /// </summary>
-    public class Period
-    {
-        /// <summary>
-        /// time period in day
-        /// </summary>
-        [DeserializeAs(Name = "days")]
-        public Int32 Days { get; set; }
-
-        /// <summary>
-        /// time period in months
-        /// </summary>
-        [DeserializeAs(Name = "months")]
-        public Int32 Months { get; set; }
-
-        /// <summary>
-        /// time period in years
-        /// </summary>
-        [DeserializeAs(Name = "years")]
-        public Int32 Years { get; set; }
-    }
-
-    /// <summary>
     /// Class for periodic time period specifications by months, days and month from which they apply
     /// </summary>
     public class DueAsPeriod

@@ -108,7 +108,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// <summary>
         /// Natural person
         /// </summary>
-        [DeserializeAs(Name = "natural_person ")]
+        [DeserializeAs(Name = "natural_person")]
         public NaturalPerson NaturalPerson { get; set; }
 
         /// <summary>
@@ -423,7 +423,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// <summary>
         /// Natural person
         /// </summary>
-        [DeserializeAs(Name = "natural_person ")]
+        [DeserializeAs(Name = "natural_person")]
         public NaturalPerson NaturalPerson { get; set; }
 
         /// <summary>
@@ -461,57 +461,6 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// </summary>
         [DeserializeAs(Name = "id")]
         public string Id { get; set; } = "";
-    }
-
-    public class CreditorAccountingInformation
-    {
-        /// <summary>
-        /// Credit limit for the business partner account. A subsequent transmission and manual setting for the business partner account is required here. (Entire euro)
-        /// </summary>
-        [DeserializeAs(Name = "credit_limit")]
-        public long CreditLimit { get; set; }
-
-        /// <summary>
-        /// Is this business partner account incurring?
-        /// </summary>
-        [DeserializeAs(Name = "is_insolvent")]
-        public bool IsInsolvent { get; set; }
-
-        /// <summary>
-        /// Payment format for cash transactions.
-        /// </summary>
-        [DeserializeAs(Name = "payment_method")]
-        public Int32 PaymentMethod { get; set; }
-
-        /// <summary>
-        /// Unique identifier of the terms of payments at Datev
-        /// </summary>
-        [DeserializeAs(Name = "term_of_payment_id")]
-        public int TermOfPaymentId { get; set; }
-
-        /// <summary>
-        /// This specifies whether this business partner account manages or may manage foreign currency invoices.
-        /// </summary>
-        [DeserializeAs(Name = "currency_management")]
-        public string CurrencyManagement { get; set; } = "";
-
-        /// <summary>
-        /// Search descriptor for the accounting assistant. Only part of the legal form.
-        /// </summary>
-        [DeserializeAs(Name = "search_description")]
-        public string SearchDescription { get; set; } = "";
-
-        /// <summary>
-        /// Tax number of the business partner account
-        /// </summary>
-        [DeserializeAs(Name = "tax_number")]
-        public string TaxNumber { get; set; } = "";
-
-        /// <summary>
-        /// Individual field with additional notes about the business partner account available
-        /// </summary>
-        [DeserializeAs(Name = "individual_fields")]
-        public List<IndividualField> IndividualFields { get; set; }
     }
 
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using RestSharp.Deserializers;
 
 namespace Ixnovia.Company.Datev.Communicator.Accounting
@@ -22,5 +23,29 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         [DeserializeAs(Name = "payment_medium")] public string PaymentMedium { get; set; } = "";
         [DeserializeAs(Name = "tax_number")] public string TaxNumber { get; set; } = "";
         [DeserializeAs(Name = "temp_payment_block")] public DateTime TempPaymentBlock { get; set; } = new DateTime();
+
+        /// <summary>
+        /// Credit limit for the business partner account. A subsequent transmission and manual setting for the business partner account is required here. (Entire euro)
+        /// </summary>
+        [DeserializeAs(Name = "credit_limit")]
+        public long CreditLimit { get; set; }
+
+        /// <summary>
+        /// Payment format for cash transactions.
+        /// </summary>
+        [DeserializeAs(Name = "payment_method")]
+        public Int32 PaymentMethod { get; set; }
+
+        /// <summary>
+        /// Search descriptor for the accounting assistant. Only part of the legal form.
+        /// </summary>
+        [DeserializeAs(Name = "search_description")]
+        public string SearchDescription { get; set; } = "";
+
+        /// <summary>
+        /// Individual field with additional notes about the business partner account available
+        /// </summary>
+        [DeserializeAs(Name = "individual_fields")]
+        public List<IndividualField> IndividualFields { get; set; }
     } //class end
 }
