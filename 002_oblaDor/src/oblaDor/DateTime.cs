@@ -405,7 +405,7 @@ namespace oblaDor
 		{
 			GetCalendardWeekResult GetFirstCalendardWeekRet = new GetCalendardWeekResult();
 			int CalendarWeksOfBeforeYear = GetCalendardWeeksOfYear(Year - 1);
-			System.DateTime NewYear = Convert.ToDateTime("01.01." + Strings.Format(Year, "0000"));
+			System.DateTime NewYear = Convert.ToDateTime("01.01." + Microsoft.VisualBasic.Strings.Format(Year, "0000"));
 			System.DateTime FirstDayOfWeek = GetFirstDayOfWeek(NewYear);
 			int Result = -1;
 			switch (NewYear.DayOfWeek)
@@ -445,8 +445,8 @@ namespace oblaDor
 		internal static int GetCalendardWeeksOfYear(int Year)
 		{
 			int GetCalendardWeeksOfYearRet = default;
-			System.DateTime NewYear = Convert.ToDateTime("01.01." + Strings.Format(Year, "0000"));
-			System.DateTime NewYearsEve = Convert.ToDateTime("31.12." + Strings.Format(Year, "0000"));
+			System.DateTime NewYear = Convert.ToDateTime("01.01." + Microsoft.VisualBasic.Strings.Format(Year, "0000"));
+			System.DateTime NewYearsEve = Convert.ToDateTime("31.12." + Microsoft.VisualBasic.Strings.Format(Year, "0000"));
 			int CalendarWeeksOfYear = 52;
 			if (NewYear.DayOfWeek == System.DayOfWeek.Thursday | NewYearsEve.DayOfWeek == System.DayOfWeek.Thursday)
 			{
@@ -471,7 +471,7 @@ namespace oblaDor
 			}
 			else
 			{
-				SqlDateRet = "#" + Value.Date.Month + "/" + Value.Date.Day + "/" + Value.Date.Year + " " + Strings.Format(Value, "t") + "#";
+				SqlDateRet = "#" + Value.Date.Month + "/" + Value.Date.Day + "/" + Value.Date.Year + " " + Microsoft.VisualBasic.Strings.Format(Value, "t") + "#";
 			}
 
 			return SqlDateRet;

@@ -48,6 +48,10 @@ namespace Ixnovia.Application.ELODatevCommunicator
                     fiscalYearID = datevFiscalYear.Id;
                     impersonalAccountsLenght = datevFiscalYear.AccountLength;
                 }
+                else
+                {
+                    result = false;
+                }
             }
 
             if (result)

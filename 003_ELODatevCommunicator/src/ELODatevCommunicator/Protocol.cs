@@ -9,7 +9,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
         internal Protocol(Converter converter)
         {
             this.Converter = converter;
-            this.TransferTimeStamp = System.DateTime.Now.ToString("yyyyMMdd hh:mm:ss");
+            this.TransferTimeStamp = System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss");
         }
 
         internal Converter Converter { get; private set;}

@@ -54,12 +54,12 @@ namespace Ixnovia.Application.ELODatevCommunicator
                     sqlCon.Open();
                     sqlCon.Close();
                     retVal = true;
-                    Converter.Messenger.Message[29].Show();
+                    Converter.Messenger[29].Show();
                 }
             }
             catch (System.Exception ex)
             {
-                Converter.Messenger.Message[30].Show(ex.Message);
+                Converter.Messenger[30].Show(ex.Message);
             }
             finally
             {
@@ -84,7 +84,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             }
         }
 
-        internal bool WriteTableToSqlServer(DataTable table, string sqlTableName, SqlConnection sqlConnection, bool excludePrimaryKeysColumns, Dictionary <string,string>columnMapping)
+        internal bool WriteTableToSqlServer(DataTable table, string sqlTableName, SqlConnection sqlConnection, bool excludePrimaryKeysColumns, Dictionary <string,string>columnMapping = null)
         {
             bool retVal = false;
             if (columnMapping == null)

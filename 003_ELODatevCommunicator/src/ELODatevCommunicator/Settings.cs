@@ -182,13 +182,13 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 errorProvider.SetIconAlignment(ctrl, ErrorIconAlignment.MiddleLeft);
                 if (res.MessageID >= 0)
                 {
-                    errorProvider.SetError(ctrl, this.Converter.Messenger.get_Message(res.MessageID).Text(res.MsgParams));
+                    errorProvider.SetError(ctrl, this.Converter.Messenger[res.MessageID].Text(res.MsgParams));
                 }
             }
 
             if (showMsg == true && res.MessageID >= 0)
             {
-                this.Converter.Messenger.get_Message(res.MessageID).Show(res.MsgParams);
+                this.Converter.Messenger[res.MessageID].Show(res.MsgParams);
             }
 
             return res;

@@ -38,7 +38,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             //Event-Handler hinzufügen
             AddEventHandlers();
 
-            _errorProvider = new ErrorProvider { BlinkRate = 0 };
+            _errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
         }
 
         private void SetDataBindings()
@@ -109,7 +109,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             }
             catch (Exception ex)
             {
-                _converter.Messenger.get_Message(39).Show(ex.Message);
+                _converter.Messenger[39].Show(ex.Message);
             }
         }
 
@@ -173,11 +173,11 @@ namespace Ixnovia.Application.ELODatevCommunicator
             string message = _converter.TestDatevConnection(textBoxDatevAPIBaseURL.Text, textBoxDatevAPIUserName.Text, textBoxDatevAPIPassword.Text);
             if(message=="OK")
             {
-                _converter.Messenger.get_Message(32).Show(); //Die Verbindung konnte erfolgreich hergestellt werden.
+                _converter.Messenger[32].Show(); //Die Verbindung konnte erfolgreich hergestellt werden.
             }
             else
             {
-                _converter.Messenger.get_Message(33).Show(message); //Die Verbindung konnte nicht hergestellt werden ({0}).               
+                _converter.Messenger[33].Show(message); //Die Verbindung konnte nicht hergestellt werden ({0}).               
             }
         }
 
@@ -188,9 +188,10 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            _settings.SettingsRow.RejectChanges();
+            _doValidates = false;
             this.DialogResult = DialogResult.Cancel;
             this.Close();
+            _settings.SettingsRow.RejectChanges();
         }
 
         private void buttonOk_Click(object sender, EventArgs e)
@@ -275,7 +276,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 {
                     if (imperatorLogin.Password != _converter.ImperatorPassword)
                     {
-                        _converter.Messenger.get_Message(35).Show();
+                        _converter.Messenger[35].Show();
                         showLoginDialog = true;
                     }
                     else

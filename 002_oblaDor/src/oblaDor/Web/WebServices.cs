@@ -7,6 +7,8 @@ using System.Xml;
 
 namespace oblaDor.Web
 {
+    using DateTime = System.DateTime;
+    using Strings = Microsoft.VisualBasic.Strings;
     public class WebServices
     {
 

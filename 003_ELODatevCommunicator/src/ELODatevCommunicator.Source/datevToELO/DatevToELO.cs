@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Ixnovia.Company.Datev.Communicator.Accounting;
 using Ixnovia.Strings;
-using Ixnovia.Application.ELODatevCommunicator.Global.Database;
+using static Ixnovia.Application.ELODatevCommunicator.Global.Database;
 
 namespace Ixnovia.Application.ELODatevCommunicator
 {

@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using DateTime = System.DateTime;
 
 namespace Ixnovia.Application.ELODatevCommunicator
 {

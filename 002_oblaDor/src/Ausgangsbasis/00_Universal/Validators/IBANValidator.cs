@@ -6,6 +6,7 @@ using Microsoft.VisualBasic;
 
 namespace oblaDor.Validators
 {
+	using Strings = Microsoft.VisualBasic.Strings;
 		public class IBANValidator : Validator
 		{
         private object _GeneralMessage = null;

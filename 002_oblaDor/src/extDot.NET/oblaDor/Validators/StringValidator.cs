@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 namespace oblaDor.Validators
 {
+    using Strings = Microsoft.VisualBasic.Strings;
     public class StringValidator : Validator
     {
         #region  Events 

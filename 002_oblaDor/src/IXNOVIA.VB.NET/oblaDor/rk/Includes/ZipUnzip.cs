@@ -156,7 +156,7 @@ namespace oblaDor
 
         private static bool IsInsideFolder(string Folder, string EntryName)
         {
-            string root = System.IO.Path.GetFullPath(Folder).TrimEnd('\\', '/') + @"\";
+            string root = System.IO.Path.GetFullPath(System.IO.Path.GetFullPath(Folder).TrimEnd('\\', '/') + @"\");
             string full = System.IO.Path.GetFullPath(Folder + @"\" + EntryName);
             return full.StartsWith(root, System.StringComparison.OrdinalIgnoreCase);
         }
@@ -234,7 +234,7 @@ namespace oblaDor
                 // Erzeuge das Ziel-Zip-File
                 ZipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(System.IO.File.Create(ZipFileFullName));
                 ZipStream.SetLevel(9);
-                var Crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+                var Crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
                 // Gehe alle Einträge durch und komprimiere sie
                 foreach (string file in Files)
                 {

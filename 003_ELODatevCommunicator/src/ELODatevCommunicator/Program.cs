@@ -1,0 +1,79 @@
+using System;
+
+namespace Ixnovia.Application.ELODatevCommunicator
+{
+    static class Program
+    {
+        /// <summary>
+        /// Start ohne Argument: Einstellungen. Sonst "DatevToELO Wirtschaftsjahr" oder "ELOToDatev Export-ID Wirtschaftsjahr"
+        /// (Aufruf durch ELO); Rückgabe 0 bei Erfolg, sonst 1.
+        /// </summary>
+        [STAThread]
+        static int Main(string[] args)
+        {
+            //Das Programm arbeitet mit deutschen Zahlen- und Datumsformaten (u.a. Version der Anwendungsdatenbank)
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            bool success = false;
+            string exportID = args.Length == 3 ? args[1] : "";
+            Converter converter = new Converter();
+
+            if (!converter.Init(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                if (converter.Database != null)
+                {
+                    converter.Protocol.WriteErrorLogToConsole(exportID);
+                }
+            }
+            else if (args.Length == 0)
+            {
+                System.Windows.Forms.Application.Run(new SettingsForm(converter));
+                success = true;
+            }
+            else
+            {
+                //Lizenzprüfung vor jeder Übertragung
+                string licenceText = converter.Licencing.CheckLicence();
+                if (!converter.Licencing.LicenceIsValid)
+                {
+                    Console.WriteLine(licenceText);
+                }
+                else
+                {
+                    try
+                    {
+                        if (args.Length == 2 && args[0] == "DatevToELO")
+                        {
+                            success = converter.DatevToELO.TransferDatevToELO(Convert.ToInt32(args[1]));
+                        }
+                        else if (args.Length == 3 && args[0] == "ELOToDatev")
+                        {
+                            success = converter.ELOToDatev.TransferELOToDatev(exportID, Convert.ToInt32(args[2]));
+                        }
+                        else
+                        {
+                            converter.Protocol.AddLogEntry(ProtocolStatus.StatusError, "Aufruf: ELODatevCommunicator [DatevToELO Wirtschaftsjahr | ELOToDatev Export-ID Wirtschaftsjahr]");
+                        }
+                    }
+                    catch (Exception exception)
+                    {
+                        converter.Protocol.AddLogEntry(ProtocolStatus.StatusError, "Abbruch der Übertragung: " + exception.Message);
+                    }
+
+                    try
+                    {
+                        converter.Protocol.WriteErrorLogToSqlServer(exportID);
+                    }
+                    catch (Exception exception)
+                    {
+                        success = false;
+                        converter.Protocol.AddLogEntry(ProtocolStatus.StatusError, "Das Protokoll konnte nicht an ELO übertragen werden: " + exception.Message);
+                    }
+                    converter.Protocol.WriteErrorLogToConsole(exportID);
+                }
+            }
+
+            converter.Release();
+            return success ? 0 : 1;
+        }
+    }
+}
