@@ -103,6 +103,9 @@ class Site(BaseHTTPRequestHandler):
         self.end_headers()
         self.wfile.write(data)
 
+    def log_request(self, code="-", size="-"):
+        pass  # nur Fehler melden
+
     def log_message(self, fmt, *args):
         sys.stderr.write("rates_proxy: " + (fmt % args) + "\n")
 

@@ -27,7 +27,13 @@ namespace Tests.Rates
             // Der Test vertraut dem Zertifikat des Stand-ins (selbst ausgestellt für www.bundesbank.de).
             ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.Subject == "CN=www.bundesbank.de";
             Directory.CreateDirectory(_dataPath);
-            Assert.True(_converter.Init(_dataPath));
+            // Anwendungsdatenbank wie beim ersten Start angelegt (sonst fragt xmlDBManager per Dialog nach).
+            var database = new Ixnovia.Application.ELODatevCommunicator.Global.Database();
+            new DatabaseCreator(database).CreateDataBase();
+            database.WriteXml(Path.Combine(_dataPath, Converter.DATABASEFILENAME));
+            bool initialized = false;
+            InGerman(() => initialized = _converter.Init(_dataPath));
+            Assert.True(initialized);
             _ratesProxy = new StandIn("rates_proxy.py", StandIn.DataFile("rates.csv"));
             _converter.Settings.SettingsRow.ProxyIP = "127.0.0.1";
             _converter.Settings.SettingsRow.ProxyPort = _ratesProxy.Port;
@@ -83,7 +89,7 @@ namespace Tests.Rates
             return row;
         }
 
-        // Kurse und Datumsangaben der Bundesbank-Datei liest Currencies im deutschen Format, wie auf den Rechnern der Kunden.
+        // Das Programm erwartet deutsche Zahlen- und Datumsformate (Datenbankversion, Kurse und Daten der Bundesbank-Datei).
         private static void InGerman(Action action)
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

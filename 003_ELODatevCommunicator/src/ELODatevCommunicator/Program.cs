@@ -11,8 +11,6 @@ namespace Ixnovia.Application.ELODatevCommunicator
         [STAThread]
         static int Main(string[] args)
         {
-            //Das Programm arbeitet mit deutschen Zahlen- und Datumsformaten (u.a. Version der Anwendungsdatenbank)
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             bool success = false;
             string exportID = args.Length == 3 ? args[1] : "";
             Converter converter = new Converter();
