@@ -21,8 +21,7 @@ namespace Tests.Sql
     public sealed class SqlCommunicatorTests : IDisposable
     {
         private const string ExportID = "EXP-1";
-        private static readonly string SchemaScript = Path.Combine(StandIn.RepoRoot, "003_ELODatevCommunicator", "src", "ELODatevCommunicator", "ELO-Database.sql");
-        private readonly StandIn _sqlServer = new StandIn("tds_server.py", "\"" + SchemaScript + "\"", "elo", "geheim", "ELO");
+        private readonly EloSqlServer _sqlServer = new EloSqlServer();
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "ELODatevSql" + Guid.NewGuid().ToString("N"));
         private readonly Converter _converter = new Converter();
 
@@ -65,19 +64,9 @@ namespace Tests.Sql
             return connection;
         }
 
-        /// <summary>Liefert die Zeilen einer Abfrage, je Zeile die Werte durch '|' getrennt.</summary>
         private List<string> Query(string sql)
         {
-            List<string> rows = new List<string>();
-            using (SqlConnection connection = Open())
-            using (SqlDataReader reader = new SqlCommand(sql, connection).ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    rows.Add(string.Join("|", Enumerable.Range(0, reader.FieldCount).Select(i => Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture))));
-                }
-            }
-            return rows;
+            return _sqlServer.Query(sql);
         }
 
         /// <summary>Führt action aus, schließt dabei die Meldung des Messengers und liefert deren Überschrift (".. - Nr.:ID").</summary>

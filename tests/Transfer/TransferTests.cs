@@ -24,8 +24,7 @@ namespace Tests.Transfer
     public sealed class TransferTests : IDisposable
     {
         private const string ExportID = "EXP-7";
-        private static readonly string SchemaScript = Path.Combine(StandIn.RepoRoot, "003_ELODatevCommunicator", "src", "ELODatevCommunicator", "ELO-Database.sql");
-        private readonly StandIn _sqlServer = new StandIn("tds_server.py", "\"" + SchemaScript + "\"", "elo", "geheim", "ELO");
+        private readonly EloSqlServer _sqlServer = new EloSqlServer();
         private readonly StandIn _datev = new StandIn("datev_api.py", StandIn.DataFile("datev.json"), "datev", "geheim");
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "ELODatevTransfer" + Guid.NewGuid().ToString("N"));
         private Converter _converter;
@@ -85,31 +84,12 @@ namespace Tests.Transfer
 
         private List<string> Query(string sql)
         {
-            List<string> rows = new List<string>();
-            using (SqlConnection connection = Open())
-            using (SqlDataReader reader = new SqlCommand(sql, connection).ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    rows.Add(string.Join("|", Enumerable.Range(0, reader.FieldCount).Select(i => Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture))));
-                }
-            }
-            return rows;
+            return _sqlServer.Query(sql);
         }
 
         private void Execute(string sql)
         {
-            using (SqlConnection connection = Open())
-            {
-                new SqlCommand(sql, connection).ExecuteNonQuery();
-            }
-        }
-
-        private SqlConnection Open()
-        {
-            var connection = new SqlConnection("Data Source=127.0.0.1," + _sqlServer.Port + ";Initial Catalog=ELO;User ID=elo;Password=geheim");
-            connection.Open();
-            return connection;
+            _sqlServer.Execute(sql);
         }
 
         /// <summary>Die an den DATEV-Stand-in gebuchten Stapel.</summary>
