@@ -193,32 +193,6 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P4_TransferIsRefusedWithoutValidLicence()
-        {
-            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            string[] created = { Converter.DATABASEFILENAME, Converter.LOCKFILENAME };
-            var output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                MethodInfo main = typeof(Converter).Assembly.GetType("Ixnovia.Application.ELODatevCommunicator.Program")
-                                                   .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
-                using (new Answerer())
-                {
-                    Assert.Equal(1, main.Invoke(null, new object[] { new[] { "DatevToELO", "2024" } }));
-                }
-            }
-            finally
-            {
-                Console.SetOut(console);
-                foreach (string file in created) File.Delete(Path.Combine(baseDirectory, file));
-            }
-            Assert.Contains("Keine Lizenzinformationen vorhanden!", output.ToString());
-            Assert.DoesNotContain("Export-ID", output.ToString()); // keine Übertragung, kein Protokoll
-        }
-
-        [Fact]
         public void P5_ProgramInfo_ShowsNameSerialAndVersions()
         {
             Converter converter = Start();

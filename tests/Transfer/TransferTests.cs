@@ -104,8 +104,8 @@ namespace Tests.Transfer
 
         private const string BookingColumns = "INSERT INTO tabBookings (ExportID, VoucherNo1, VoucherDate, Amount, CurrencyCode, Account, ContraAccount, BookingKey, BookingText, CostCenter, AddInfoELO_GUID, AddInfoVoucherNoComplete) VALUES ";
 
-        [Fact]
-        public void Start_TransferWithoutValidLicence_IsRefusedWithTheLicenceText_AndChangesNothing()
+        /// <summary>Eine Kopie des gebauten Programms (ohne Anwendungsdatenbank).</summary>
+        private string ProgramFolder()
         {
             string program = Path.Combine(_dataPath, "program");
             string built = Path.Combine(StandIn.RepoRoot, "003_ELODatevCommunicator", "bin", "Release", "net48");
@@ -114,6 +114,51 @@ namespace Tests.Transfer
             {
                 File.Copy(file, Path.Combine(program, Path.GetFileName(file)));
             }
+            return program;
+        }
+
+        /// <summary>Start wie durch ELO: mono ELODatevCommunicator.exe arguments; liefert die Konsolenausgabe.</summary>
+        private static string Start(string program, string arguments, out int exitCode)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(program, "ELODatevCommunicator.exe") + "\" " + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["LANG"] = "de_DE.UTF-8";
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(60000));
+                exitCode = process.ExitCode;
+                return output;
+            }
+        }
+
+        [Fact]
+        public void Start_TransferWithIncompleteSettings_IsRefusedWithMessage34_AndChangesNothing()
+        {
+            string program = ProgramFolder();
+            // Die Einstellungen einer neuen Anwendungsdatenbank
+            Database database = new Database();
+            new DatabaseCreator(database).CreateDataBase();
+            database.WriteXml(Path.Combine(program, Converter.DATABASEFILENAME), XmlWriteMode.IgnoreSchema);
+            Execute(BookingColumns + "('" + ExportID + "','RE-1','2024-01-15',119.00,'',70000,4000,0,'Text','','G1','')");
+
+            int exitCode;
+            string output = Start(program, "ELOToDatev " + ExportID + " 2024", out exitCode);
+
+            Assert.Equal(1, exitCode);
+            Assert.Contains("Text               : Die Einstellungen sind unvollständig oder fehlerhaft", output);
+            Assert.Equal(new[] { "1|False" }, Query("SELECT ID, BookingTransferredToDatev FROM tabBookings"));
+            Assert.Empty(Query("SELECT ID FROM tabProtocol"));
+        }
+
+        [Fact]
+        public void Start_TransferWithoutValidLicence_IsRefusedWithTheLicenceText_AndChangesNothing()
+        {
+            string program = ProgramFolder();
             WriteDatabase(program);
             // Lizenzdatei eines Kunden, den der Lizenzserver (DAS-Stand-in) ablehnt.
             File.WriteAllText(Path.Combine(program, "ELODatevCommunicator.LIC"), Stringfunctions.EncryptString(new Converter().DecryptKey, "Muster GmbH;4711") + "\r\n");
@@ -125,19 +170,7 @@ namespace Tests.Transfer
             {
                 string config = Path.Combine(program, "ELODatevCommunicator.exe.config");
                 File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config), "http://127\\.0\\.0\\.1:\\d+/", "http://127.0.0.1:" + das.Port + "/"));
-                var start = new ProcessStartInfo("mono", "\"" + Path.Combine(program, "ELODatevCommunicator.exe") + "\" DatevToELO 2024")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                };
-                start.EnvironmentVariables["MONO_IOMAP"] = "all";
-                start.EnvironmentVariables["LANG"] = "de_DE.UTF-8";
-                using (Process process = Process.Start(start))
-                {
-                    output = process.StandardOutput.ReadToEnd();
-                    Assert.True(process.WaitForExit(60000));
-                    exitCode = process.ExitCode;
-                }
+                output = Start(program, "DatevToELO 2024", out exitCode);
             }
 
             Assert.Equal(1, exitCode);
@@ -164,7 +197,8 @@ namespace Tests.Transfer
             }));
 
             Assert.Equal(new[] { "4000|Sachkonto 4000", "4010|Sachkonto 4010", "4020|Sachkonto 4020" }, Query("SELECT AccountNo, Description FROM tabImpersonalAccounts ORDER BY AccountNo"));
-            Assert.Equal(new[] { "70000|Lieferant Eins GmbH|ATU12345678|10", "70001|Lieferant Zwei OHG||" }, Query("SELECT CreditorNo, Name, TaxID, RegularPaymentCondition FROM tabCreditors ORDER BY CreditorNo"));
+            // Kreditor 70001 nur mit Postfachanschrift
+            Assert.Equal(new[] { "70000|Lieferant Eins GmbH|ATU12345678|10|||", "70001|Lieferant Zwei OHG|||PF 1234|90001|Nürnberg" }, Query("SELECT CreditorNo, Name, TaxID, RegularPaymentCondition, Street, PostalCode, City FROM tabCreditors ORDER BY CreditorNo"));
             // Adresse zum Stichtag (Ende des Wirtschaftsjahres 2024)
             Assert.Equal(new[] { "10000|Kunde Alpha GmbH|DE123456789|Neue Straße 2|90403|Nürnberg|DE", "10001|Kunde Beta KG|||||" }, Query("SELECT DebitorNo, Name, TaxID, Street, PostalCode, City, Country FROM tabDebitors ORDER BY DebitorNo"));
             // nur offene Posten mit Belegfeld 1 im Kreditorenbereich, je Konto und Belegfeld zusammengefasst

@@ -23,6 +23,18 @@ namespace Tests.OblaDor
         }
 
         [Fact]
+        public void O3_CalendarWeek_IsTheIsoWeekOfEveryDay()
+        {
+            var calendar = new System.Globalization.GregorianCalendar();
+            for (DateTime day = new DateTime(2000, 1, 1); day.Year <= 2040; day = day.AddDays(1))
+            {
+                // ISO 8601: die Woche gehört zum Jahr ihres Donnerstags
+                DateTime thursday = day.AddDays(3 - ((int)day.DayOfWeek + 6) % 7);
+                Assert.True(calendar.GetWeekOfYear(thursday, System.Globalization.CalendarWeekRule.FirstFourDayWeek, System.DayOfWeek.Monday) == Dates.CalendarWeek(day), day.ToShortDateString());
+            }
+        }
+
+        [Fact]
         public void O3_MonthsAndPeriods()
         {
             Assert.Equal("März", Dates.GetMonthName(3));
@@ -58,6 +70,8 @@ namespace Tests.OblaDor
             Assert.Equal(Dates.DateRangeOverlapTypes.Begin, Dates.GetDateRangeOverlapInfo(march, spring, false));
             Assert.Equal(Dates.DateRangeOverlapTypes.Ends, Dates.GetDateRangeOverlapInfo(spring, march, false));
             Assert.True(Dates.IsDateRangeConflict(march, spring, false));
+            Assert.True(Dates.IsDateRangeConflict(week, march, false));
+            Assert.False(Dates.IsDateRangeConflict(week, spring, false));
             Assert.Throws<System.ApplicationException>(() => Dates.IsDateRangeConflict(new Dates.DateRange { DateFrom = march.DateTo, DateTo = march.DateFrom }, week, false));
             Assert.Equal(1.5m, Dates.GetIndustryHours(90));
             Assert.Equal(90, Dates.GetNormalMinutes(1.5m));

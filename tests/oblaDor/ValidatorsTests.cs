@@ -33,6 +33,7 @@ namespace Tests.OblaDor
             Assert.False(v.Validate("847130000"));
             Assert.Equal(1, v.InValidateMessage);
             Assert.False(v.Validate("ABCDEFGH"));
+            Assert.False(v.Validate("8471X300A0"));
             Assert.False(v.Validate(" "));
             Assert.Equal(2, v.InValidateMessage);
         }

@@ -35,9 +35,9 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "post_office_box")]
     public String PostOfficeBox { get; set; } = "";
     [DeserializeAs(Name = "postal_code")]
-    public String PostalCode { get; set; }
+    public String PostalCode { get; set; } = "";
     [DeserializeAs(Name = "street")]
-    public String Street { get; set; }
+    public String Street { get; set; } = "";
     [DeserializeAs(Name = "valid_from")]
     public DateTime ValidFrom { get; set; }
     [DeserializeAs(Name = "valid_to")]

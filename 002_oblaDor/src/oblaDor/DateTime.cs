@@ -312,7 +312,7 @@ namespace oblaDor
 				DateTo = DateTo.AddDays(-7);
 				if (System.DateTime.Compare(CurrentDay, DateFrom) >= 0 & System.DateTime.Compare(CurrentDay, DateTo) <= 0)
 				{
-					CalendarWeekNo = GetCalendardWeeksOfYear(CurrentDay.Year - 1);
+					CalendarWeekNo = Result.CalendarWeekNo == 1 ? GetCalendardWeeksOfYear(CurrentDay.Year) : Result.CalendarWeekNo - 1;
 					Found = true;
 				}
 			}
@@ -785,7 +785,7 @@ namespace oblaDor
 
 			if (!DateRangeConflict)
 			{
-				if (System.DateTime.Compare(Range2.DateTo, Range1.DateFrom) >= 0 & System.DateTime.Compare(Range2.DateTo, Range1.DateTo) <= 0)
+				if (System.DateTime.Compare(Range2.DateTo, Range1.DateFrom) >= 0 & System.DateTime.Compare(Range2.DateFrom, Range1.DateTo) <= 0)
 				{
 					DateRangeConflict = true;
 				}

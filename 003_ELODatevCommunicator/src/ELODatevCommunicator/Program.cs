@@ -14,6 +14,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             bool success = false;
             string exportID = args.Length == 3 ? args[1] : "";
             Converter converter = new Converter();
+            ValidateResult settingsResult;
 
             if (!converter.Init(AppDomain.CurrentDomain.BaseDirectory))
             {
@@ -26,6 +27,12 @@ namespace Ixnovia.Application.ELODatevCommunicator
             {
                 System.Windows.Forms.Application.Run(new SettingsForm(converter));
                 success = true;
+            }
+            else if ((settingsResult = converter.Settings.Validate()).MessageID != -1)
+            {
+                //Übertragung nur mit gültigen Einstellungen
+                converter.Protocol.AddLogEntry(ProtocolStatus.StatusError, converter.Messenger[settingsResult.MessageID].Text());
+                converter.Protocol.WriteErrorLogToConsole(exportID);
             }
             else
             {

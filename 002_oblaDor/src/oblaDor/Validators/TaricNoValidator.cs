@@ -122,7 +122,7 @@ namespace oblaDor.Validators
                 if (Check)
                 {
                     IsValid = true;
-                    var Regex = new Regex("[0-9]");
+                    var Regex = new Regex("^[0-9]+$");
                     if (!Regex.Match(Value.ToString()).Success)
                     {
                         IsValid = false;
