@@ -27,10 +27,7 @@ namespace Tests.Rates
             // Der Test vertraut dem Zertifikat des Stand-ins (selbst ausgestellt für www.bundesbank.de).
             ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.Subject == "CN=www.bundesbank.de";
             Directory.CreateDirectory(_dataPath);
-            // Anwendungsdatenbank wie beim ersten Start angelegt (sonst fragt xmlDBManager per Dialog nach).
-            var database = new Ixnovia.Application.ELODatevCommunicator.Global.Database();
-            new DatabaseCreator(database).CreateDataBase();
-            database.WriteXml(Path.Combine(_dataPath, Converter.DATABASEFILENAME));
+            AppDatabase.Write(_dataPath);
             bool initialized = false;
             InGerman(() => initialized = _converter.Init(_dataPath));
             Assert.True(initialized);

@@ -28,14 +28,7 @@ namespace Tests.Sql
         public SqlCommunicatorTests()
         {
             Directory.CreateDirectory(_dataPath);
-            Database database = new Database();
-            new DatabaseCreator(database).CreateDataBase();
-            Database.tabSettingsRow settings = database.tabSettings[0];
-            settings.SQLServerName = "127.0.0.1," + _sqlServer.Port;
-            settings.SQLServerLogin = "elo";
-            settings.SQLServerPassword = "geheim";
-            settings.SQLServerDataBaseName = "ELO";
-            database.WriteXml(Path.Combine(_dataPath, Converter.DATABASEFILENAME), XmlWriteMode.IgnoreSchema);
+            AppDatabase.Write(_dataPath, _sqlServer);
 
             // Die Versionsprüfung der Anwendungsdatenbank liest "18.7.1" als deutsche Zahl (wie auf dem Rechner des Programms).
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

@@ -46,20 +46,15 @@ namespace Tests.Transfer
         /// <summary>Anwendungsdatenbank mit den Einstellungen für die Stand-ins in folder.</summary>
         private void WriteDatabase(string folder, Action<Database.tabSettingsRow> change = null)
         {
-            Database database = new Database();
-            new DatabaseCreator(database).CreateDataBase();
-            Database.tabSettingsRow settings = database.tabSettings[0];
-            settings.SQLServerName = "127.0.0.1," + _sqlServer.Port;
-            settings.SQLServerLogin = "elo";
-            settings.SQLServerPassword = "geheim";
-            settings.SQLServerDataBaseName = "ELO";
-            settings.DatevAPIBaseURL = "http://127.0.0.1:" + _datev.Port + "/datev/api/";
-            settings.DatevAPIUserName = "datev";
-            settings.DatevAPIPassword = "geheim";
-            settings.DatevBeraterNr = 455148;
-            settings.MandantenNr = 10001;
-            change?.Invoke(settings);
-            database.WriteXml(Path.Combine(folder, Converter.DATABASEFILENAME), XmlWriteMode.IgnoreSchema);
+            AppDatabase.Write(folder, _sqlServer, settings =>
+            {
+                settings.DatevAPIBaseURL = "http://127.0.0.1:" + _datev.Port + "/datev/api/";
+                settings.DatevAPIUserName = "datev";
+                settings.DatevAPIPassword = "geheim";
+                settings.DatevBeraterNr = 455148;
+                settings.MandantenNr = 10001;
+                change?.Invoke(settings);
+            });
         }
 
         /// <summary>Wie Program.Main nach der Lizenzprüfung: deutsche Formate, Converter.Init, Übertragung, Protokoll an ELO.</summary>
@@ -141,9 +136,7 @@ namespace Tests.Transfer
         {
             string program = ProgramFolder();
             // Die Einstellungen einer neuen Anwendungsdatenbank
-            Database database = new Database();
-            new DatabaseCreator(database).CreateDataBase();
-            database.WriteXml(Path.Combine(program, Converter.DATABASEFILENAME), XmlWriteMode.IgnoreSchema);
+            AppDatabase.Write(program);
             Execute(BookingColumns + "('" + ExportID + "','RE-1','2024-01-15',119.00,'',70000,4000,0,'Text','','G1','')");
 
             int exitCode;
