@@ -749,9 +749,13 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
             List<KeyValuePair<string, string>> queryParams = new List<KeyValuePair<string, string>>();
             //Filter:
             string filter = "";
-            if (accountFrom > 0 && accountTo > 0)
+            if (accountFrom > 0)
             {
-                filter = "account_number ge " + accountFrom.ToString() + " and account_number le " + accountTo.ToString();
+                filter = AddFilterConditionToAPIFilter(filter, "account_number ge " + accountFrom.ToString());
+            }
+            if (accountTo > 0)
+            {
+                filter = AddFilterConditionToAPIFilter(filter, "account_number le " + accountTo.ToString());
             }
 
             if (lastModificationDate > minDate)
@@ -766,7 +770,10 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
             {
                 queryParams.Add(new KeyValuePair<string, string>("filter", filter));
             }
-            queryParams.Add(new KeyValuePair<string, string>("expand", "all"));
+            if (expandAll)
+            {
+                queryParams.Add(new KeyValuePair<string, string>("expand", "all"));
+            }
             if (referenceDate > minDate)
             {
                 queryParams.Add(new KeyValuePair<string, string>("reference-date", referenceDate.ToString("yyyy-MM-dd")));
