@@ -92,7 +92,10 @@ namespace Tests.App
                 form.Show();
                 form.textBoxProxyPort.Text = "3128";
                 form.textBoxProxyPort.DataBindings["Text"].WriteValue(); // Feld verlassen
+                form.textBoxDatevBeraterNr.Focus(); // das erste Feld hat nach dem Öffnen den Fokus
+                form.textBoxDatevBeraterNr.Text = "455148"; // eingetippt, Feld hat beim Klick auf Ok noch den Fokus
                 form.buttonOk.PerformClick();
+                Assert.Contains("<DatevBeraterNr>455148</DatevBeraterNr>", File.ReadAllText(Path.Combine(_dataPath, Converter.DATABASEFILENAME))); // von Ok gespeichert
             }
 
             Converter second = Start();

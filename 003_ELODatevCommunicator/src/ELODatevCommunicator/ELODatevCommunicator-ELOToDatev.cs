@@ -204,7 +204,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                         bookingInvalid = true;
                     }
 
-                    if (currencyIsValid && !NeededCurrencies().Contains(tabBookingsRow.CurrencyCode))
+                    if (currencyIsValid && !Converter.Database.tabCurrencies.Cast<Global.Database.tabCurrenciesRow>().Any((tabCurrenciesRow) => { return tabCurrenciesRow.CurrencyCode == tabBookingsRow.CurrencyCode; }))
                     {
                         logEntry += Environment.NewLine + "Die Währung " + tabBookingsRow.CurrencyCode + " wurde nicht für den EZB-Kursabruf aktiviert.";
                         currencyIsValid = false;

@@ -130,7 +130,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 }
 
                 string message = "Bearbeitung beendet." + System.Environment.NewLine;
-                if (exportID == null)
+                if (exportID.Length == 0)
                 {
                     message += " Keine ExportID vorhanden.";
                 }

@@ -182,8 +182,10 @@ namespace Ixnovia.Application.ELODatevCommunicator
             sqlComand.Parameters.AddWithValue("@exportID", exportID);
            
             sqlComand.CommandText = " SELECT * FROM tabBookings WHERE(BookingTransferredToDatev = 0 AND ExportID = @exportID)";
-            SqlDataReader dr = sqlComand.ExecuteReader();
-            Converter.Database.tabBookings.Load(dr);
+            using (SqlDataReader dr = sqlComand.ExecuteReader())
+            {
+                Converter.Database.tabBookings.Load(dr);
+            }
 
             int bookingsCount = Converter.Database.tabBookings.Count();
             if (bookingsCount > 0)

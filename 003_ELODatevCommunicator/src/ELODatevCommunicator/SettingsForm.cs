@@ -140,6 +140,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             LicenceInfo info = new LicenceInfo(_converter);
             info.ShowDialog();
+            info.Dispose();
         }
 
         private void TextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
@@ -197,6 +198,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
         private void buttonOk_Click(object sender, EventArgs e)
         {
             _doValidates = false;
+            this.ValidateChildren(); //Auch die Eingabe des Feldes, das noch den Fokus hat, in die Einstellungen übernehmen
             _settings.SettingsRow.AcceptChanges();
             _converter.Save();
             this.DialogResult = DialogResult.OK;
@@ -286,10 +288,12 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 }
             }
             imperatorLogin.Close();
+            imperatorLogin.Dispose();
             if(showInternalSettings)
             {
                 GUI.InternalFunctions internalSettings = new GUI.InternalFunctions(_converter);
                 internalSettings.ShowDialog();
+                internalSettings.Dispose();
             }
         }
 

@@ -284,7 +284,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                         creditorsRow.Country = datevAddress.CountryCode;
 
                         // Postfachanschrift übernehmen falls keien anderen Werte vorhanden und bereitgestellt wird.
-                        if (creditorsRow.Street.Length == 0)
+                        if (creditorsRow.Street.Length == 0 && !string.IsNullOrEmpty(datevAddress.PostOfficeBox))
                         {
                             creditorsRow.Street = "PF " + datevAddress.PostOfficeBox;
                         }
@@ -493,7 +493,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                         debitorsRow.Country = datevAddress.CountryCode;
 
                         // Postfachanschrift übernehmen falls keien anderen Werte vorhanden und bereitgestellt wird.
-                        if (debitorsRow.Street.Length == 0)
+                        if (debitorsRow.Street.Length == 0 && !string.IsNullOrEmpty(datevAddress.PostOfficeBox))
                         {
                             debitorsRow.Street = "PF " + datevAddress.PostOfficeBox;
                         }
@@ -875,7 +875,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                         this._accountingCommunicator.GetCostCenters(clientID, fiscalYearID, costSystemID);
                 if (datevCostCenters == null || datevCostCenters.Count == 0)
                 {
-                    this.Converter.Protocol.AddLogEntry(ProtocolStatus.StatusOk,
+                    this.Converter.Protocol.AddLogEntry(ProtocolStatus.StatusError,
                                                   "Aus Datev konnten keine Kostenstellen abgerufen werden.");
                     costSystemIDOk = false;
                 }
@@ -1203,7 +1203,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             }
             else
             {
-                this.Converter.Protocol.AddLogEntry(ProtocolStatus.StatusOk,
+                this.Converter.Protocol.AddLogEntry(ProtocolStatus.StatusError,
                                               "Übertragung fehlgeschlagen.");
             }
 

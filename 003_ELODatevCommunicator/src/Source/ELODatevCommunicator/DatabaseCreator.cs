@@ -197,8 +197,8 @@ namespace Ixnovia.Application.ELODatevCommunicator
             this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(149), "VND", "Vietnam Dong");
             this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(150), "VUV", "Vanuata Vatu");
             this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(151), "WST", "Samoa Tala");
-            this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(152), "175", "CFA Franc BEAC");
-            this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(153), "205", "Ost-Karibik-Dollar");
+            this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(152), "XAF", "CFA Franc BEAC");
+            this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(153), "XCD", "Ost-Karibik-Dollar");
             this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(154), "XOF", "CFA Franc BCEAO");
             this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(155), "XPF", "CFP Franc");
             this._dataBase.tabCurrencies.AddtabCurrenciesRow(Convert.ToByte(156), "YER", "Jemen Rial");
@@ -210,18 +210,19 @@ namespace Ixnovia.Application.ELODatevCommunicator
             this._dataBase.tabCurrencies.AcceptChanges();
 
             //tabDatev_L_L_Codes
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(0), Convert.ToDateTime("01.01.0001"), "Keine");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(1), Convert.ToDateTime("01.01.0001"), "Bezogene Leistungen von im Ausland ansässigem Unternehmer (Nr. 1)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(2), Convert.ToDateTime("01.01.0001"), "Lieferung sicherungsübereigneter Gegenstände (Nr. 2)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(3), Convert.ToDateTime("01.01.0001"), "Umsätze, die unter das Grunderwerbsteuergesetz fallen (Nr. 3)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(4), Convert.ToDateTime("01.01.0001"), "Bauleistungen eines im Inland anssässigen Unternehmers (Nr. 4)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(5), Convert.ToDateTime("01.01.0001"), "Lieferungen von Gas und Elektrizität von im Ausland ansässigem Unternehmer (Nr. 5)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(7), Convert.ToDateTime("01.01.2010"), "Im Inland steuerpflichtige sonstige Leistungen von im übrigen Gemeinschaftsgebiet ansässigem Unternehmer.");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(8), Convert.ToDateTime("01.07.2010"), "Treibhausgasemissionszertifikate (Nr. 6)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(9), Convert.ToDateTime("01.01.2011"), "Altmetall/Schrott/Plastikabfälle o. Ähnliches (Nr. 7)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(10), Convert.ToDateTime("01.01.2011"), "Gebäudereinigung (Nr. 8)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(11), Convert.ToDateTime("01.01.2011"), "Lieferungen von Gold (Nr. 9)");
-            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(12), Convert.ToDateTime("01.07.2011"), "Lieferungen von Mobilfunkgeräten sowie von integrierten Schaltkreisen (Nr. 10)");
+            System.Globalization.CultureInfo germanCulture = new System.Globalization.CultureInfo("de-DE"); //Gültigkeitsdaten im Format TT.MM.JJJJ
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(0), Convert.ToDateTime("01.01.0001", germanCulture), "Keine");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(1), Convert.ToDateTime("01.01.0001", germanCulture), "Bezogene Leistungen von im Ausland ansässigem Unternehmer (Nr. 1)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(2), Convert.ToDateTime("01.01.0001", germanCulture), "Lieferung sicherungsübereigneter Gegenstände (Nr. 2)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(3), Convert.ToDateTime("01.01.0001", germanCulture), "Umsätze, die unter das Grunderwerbsteuergesetz fallen (Nr. 3)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(4), Convert.ToDateTime("01.01.0001", germanCulture), "Bauleistungen eines im Inland anssässigen Unternehmers (Nr. 4)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(5), Convert.ToDateTime("01.01.0001", germanCulture), "Lieferungen von Gas und Elektrizität von im Ausland ansässigem Unternehmer (Nr. 5)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(7), Convert.ToDateTime("01.01.2010", germanCulture), "Im Inland steuerpflichtige sonstige Leistungen von im übrigen Gemeinschaftsgebiet ansässigem Unternehmer.");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(8), Convert.ToDateTime("01.07.2010", germanCulture), "Treibhausgasemissionszertifikate (Nr. 6)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(9), Convert.ToDateTime("01.01.2011", germanCulture), "Altmetall/Schrott/Plastikabfälle o. Ähnliches (Nr. 7)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(10), Convert.ToDateTime("01.01.2011", germanCulture), "Gebäudereinigung (Nr. 8)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(11), Convert.ToDateTime("01.01.2011", germanCulture), "Lieferungen von Gold (Nr. 9)");
+            this._dataBase.tabDatev_L_L_Codes.AddtabDatev_L_L_CodesRow(Convert.ToByte(12), Convert.ToDateTime("01.07.2011", germanCulture), "Lieferungen von Mobilfunkgeräten sowie von integrierten Schaltkreisen (Nr. 10)");
             this._dataBase.tabDatev_L_L_Codes.AcceptChanges();
         }
 

@@ -185,7 +185,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 line = streamReader.ReadLine();
 
                 fields = Split(line, delimiter, textFieldDelimiter);
-                if (fields != null && fields.Count >= 1 && fields[1].Trim().ToLower().StartsWith("euro-referenzkurs der ezb"))
+                if (fields != null && fields.Count > 1 && fields[1].Trim().ToLower().StartsWith("euro-referenzkurs der ezb"))
                 {
                     ok = true;
                 }
@@ -205,7 +205,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             {
                 line = streamReader.ReadLine();
                 fields = Split(line, delimiter, textFieldDelimiter);
-                if (fields != null && fields.Count >= 1 && fields[1].Trim().ToLower() == currencyCode.ToLower())
+                if (fields != null && fields.Count > 1 && fields[1].Trim().ToLower() == currencyCode.ToLower())
                 {
                     ok = true;
                 }
@@ -226,7 +226,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             {
                 line = streamReader.ReadLine();
                 fields = Split(line, delimiter, textFieldDelimiter);
-                if (fields != null && fields.Count >= 1)
+                if (fields != null && fields.Count > 1)
                 {
                     switch(fields[1].ToLower().Trim())
                     {
