@@ -81,9 +81,9 @@ namespace Ixnovia.Company.Datev.Communicator.Properties {
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Abruf der offenen Posten (Debitoren) aus DATEV Rechnungswesen... ähnelt.
         /// </summary>
-        internal static string infoRetrievingAccountsRevceivable {
+        internal static string infoRetrievingAccountsReceivable {
             get {
-                return ResourceManager.GetString("infoRetrievingAccountsRevceivable", resourceCulture);
+                return ResourceManager.GetString("infoRetrievingAccountsReceivable", resourceCulture);
             }
         }
         

@@ -14,7 +14,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// name of the day of the month
         /// </summary>
         [DeserializeAs(Name = "DayOfMonth")]
-        public Int32 Day_of_month { get; set; }
+        public Int32 DayOfMonth { get; set; }
 
         /// <summary>
         /// displayed month
@@ -287,7 +287,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// CurrencyCode
         /// </summary>
         [DeserializeAs(Name = "currency_code")]
-        public string CurrenCode { get; set; } = "";
+        public string CurrencyCode { get; set; } = "";
 
         /// <summary>
         /// end of valuta
@@ -367,7 +367,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// belongs to the Datev format "Write"
         /// </summary>
         [DeserializeAs(Name = "payment_inidicator")]
-        public string PaymentInidicator { get; set; } = "";
+        public string PaymentIndicator { get; set; } = "";
 
         /// <summary>
         /// identifies the payment method to be used to clear the open items
@@ -525,7 +525,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// <returns>Gibt den Kreditor zurück</returns>
         public List<AccountsPayable> GetAccountsPayable(string clientID, string fiscalYearID, int accountFrom, int accountTo, bool condense, bool onlyCleared)
         {
-            return GetOpenItmes<AccountsPayable>(clientID, fiscalYearID, accountFrom, accountTo, condense, onlyCleared, Properties.Resources.infoRetrievingAccountsPayable);
+            return GetOpenItems<AccountsPayable>(clientID, fiscalYearID, accountFrom, accountTo, condense, onlyCleared, Properties.Resources.infoRetrievingAccountsPayable);
         }
 
         /// <summary>
@@ -536,7 +536,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// <returns></returns>
         public List<AccountsReceivable> GetAccountsReceivable(string clientID, string fiscalYearID, int accountFrom, int accountTo, bool condense, bool onlyCleared)
         {
-            return GetOpenItmes<AccountsReceivable>(clientID, fiscalYearID, accountFrom, accountTo, condense, onlyCleared, Properties.Resources.infoRetrievingAccountsRevceivable);
+            return GetOpenItems<AccountsReceivable>(clientID, fiscalYearID, accountFrom, accountTo, condense, onlyCleared, Properties.Resources.infoRetrievingAccountsReceivable);
         }
 
         #endregion
@@ -643,8 +643,8 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
 
         public void PostAccountingSequence(string clientID, string fiscalYearID, AccountingSequence accountingSequence)
         {
-            string apiGetPost = ACCOUNTINGBASEURL+"/Clients/" + clientID + "/fiscal-years/" + fiscalYearID + "/accounting-sequences/";
-            SendDatevObject(apiGetPost, "Senden Anfang", "Senden", accountingSequence);
+            string apiPostCall = ACCOUNTINGBASEURL+"/Clients/" + clientID + "/fiscal-years/" + fiscalYearID + "/accounting-sequences/";
+            SendDatevObject(apiPostCall, "Senden Anfang", "Senden", accountingSequence);
         }
         #endregion
 
@@ -676,7 +676,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         /// <param name="condense">Options for consolidation by Month, Week, Day.</param>
         /// <param name="only_cleared">False: All liabilities, true: only liabilities that have already been implemented</param>
         /// <returns>Gibt den Kreditor zurück</returns>
-        private List<T> GetOpenItmes<T>(string clientID, string fiscalYearID, int accountFrom, int accountTo, bool condense, bool onlyCleared, string processProgressMessage) where T : new()
+        private List<T> GetOpenItems<T>(string clientID, string fiscalYearID, int accountFrom, int accountTo, bool condense, bool onlyCleared, string processProgressMessage) where T : new()
         {
             string apiGetCall = ACCOUNTINGBASEURL + "/clients/" + clientID + "/fiscal-years/" + fiscalYearID;
 

@@ -35,13 +35,13 @@ namespace Tests.Datev
             => new Communicator(DatevApiFixture.User, password, _api.BaseUrl) { TimeOut = 20 };
 
         [Fact]
-        public void D1_TestConnection_Ok()
+        public void TestConnection_Ok()
         {
             Assert.Equal("OK", NewCommunicator().TestConnection());
         }
 
         [Fact]
-        public void D1_TestConnection_WrongPassword_ReturnsServerError()
+        public void TestConnection_WrongPassword_ReturnsServerError()
         {
             string result = NewCommunicator("falsch").TestConnection();
             Assert.Contains("401", result);
@@ -49,7 +49,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D2_ClientsAndFiscalYears()
+        public void ClientsAndFiscalYears()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             List<AccountingClient> clients = accounting.GetAccountingClients();
@@ -63,7 +63,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D3_CreditorsInAccountRange()
+        public void CreditorsInAccountRange()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             List<Creditor> creditors = accounting.GetCreditors(Client, Year, NoDate, NoDate,
@@ -74,7 +74,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D3_DebitorsModifiedSince_AtReferenceDate()
+        public void DebitorsModifiedSince_AtReferenceDate()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             List<Debitor> debitors = accounting.GetDebitors(Client, Year, new DateTime(2023, 5, 1), new DateTime(2024, 1, 1), true);
@@ -83,7 +83,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D4_OpenItems_OnlyCleared()
+        public void OpenItems_OnlyCleared()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             List<AccountsPayable> payables = accounting.GetAccountsPayable(Client, Year, 0, 0, false, true);
@@ -94,7 +94,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D4_AccountsPayable_CondensedInRange()
+        public void AccountsPayable_CondensedInRange()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             List<AccountsPayable> payables = accounting.GetAccountsPayable(Client, Year, 700000000, 799990000, true, false);
@@ -105,7 +105,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D5_LedgerAccounts_MoreThanOnePage()
+        public void LedgerAccounts_MoreThanOnePage()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             accounting.PageSize = 25;
@@ -115,7 +115,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D5_TransactionKeysAndTermsOfPayment()
+        public void TransactionKeysAndTermsOfPayment()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             List<AccountingTransactionKey> keys = accounting.GetAccountingTransactionKeys(Client, Year);
@@ -129,7 +129,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D6_CostSystemsAndCostCenters()
+        public void CostSystemsAndCostCenters()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             CostSystem system = Assert.Single(accounting.GetCostSystems(Client, Year));
@@ -144,7 +144,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D7_PostAccountingSequence_IsStored()
+        public void PostAccountingSequence_IsStored()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             var usd = Record(new DateTime(2024, 2, 5), 42000000, 108.25m, "S");
@@ -152,7 +152,7 @@ namespace Tests.Datev
             usd.AdditionalInformation = new List<AdditionalInfo> { new AdditionalInfo { AdditionalInformationType = "ELO_GUID", AdditionalInformationContent = "(ABC)" } };
             var sequence = new AccountingSequence
             {
-                Description = "D7-Test", DateFrom = new DateTime(2024, 2, 1), DateTo = new DateTime(2024, 2, 29),
+                Description = "Stapel-Test", DateFrom = new DateTime(2024, 2, 1), DateTo = new DateTime(2024, 2, 29),
                 AccountingRecords = new List<AccountingRecord> { Record(new DateTime(2024, 2, 1), 42100000, 119.00m, "H"), usd },
             };
             accounting.PostAccountingSequence(Client, Year, sequence);
@@ -162,7 +162,7 @@ namespace Tests.Datev
                 web.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(DatevApiFixture.User + ":" + DatevApiFixture.Password));
                 web.Encoding = Encoding.UTF8;
                 JArray stored = JArray.Parse(web.DownloadString(_api.BaseUrl + "accounting/v1/clients/" + Client + "/fiscal-years/" + Year + "/accounting-sequences"));
-                JToken posted = stored.Single(s => (string)s["description"] == "D7-Test");
+                JToken posted = stored.Single(s => (string)s["description"] == "Stapel-Test");
                 var records = (JArray)posted["accounting_records"];
                 Assert.Equal(new[] { 42100000, 42000000 }, records.Select(r => (int)r["account_number"]));
                 Assert.Equal(new[] { 119.00m, 108.25m }, records.Select(r => (decimal)r["amount"]));
@@ -175,7 +175,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D7_PostOutsideFiscalYear_ThrowsServerError()
+        public void PostOutsideFiscalYear_ThrowsServerError()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             var sequence = new AccountingSequence { AccountingRecords = new List<AccountingRecord> { Record(new DateTime(2023, 12, 31), 42000000, 1m, "S") } };
@@ -184,7 +184,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D8_RealAndTechnicalAccountNumbers()
+        public void RealAndTechnicalAccountNumbers()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             Assert.Equal(12000000, accounting.GetTechnicalAccountNo(1200, 4));
@@ -194,7 +194,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D8_PageSizeBounds()
+        public void PageSizeBounds()
         {
             var accounting = NewCommunicator().AccountingCommunicator;
             accounting.PageSize = 25;
@@ -206,7 +206,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D9_ProcessAndApiActionEvents()
+        public void ProcessAndApiActionEvents()
         {
             Communicator communicator = NewCommunicator();
             var events = new List<string>();
@@ -231,7 +231,7 @@ namespace Tests.Datev
         }
 
         [Fact]
-        public void D9_FailedCall_RaisesProcessFailed_WithoutApiActionsWhenDisabled()
+        public void FailedCall_RaisesProcessFailed_WithoutApiActionsWhenDisabled()
         {
             Communicator communicator = NewCommunicator();
             var events = new List<string>();

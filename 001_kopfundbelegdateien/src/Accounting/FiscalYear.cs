@@ -10,7 +10,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
         [DeserializeAs(Name = "client_number")] public int ClientNumber { get; set; }
         [DeserializeAs(Name = "consultant_number")] public int ConsultantNumber { get; set; }
         [DeserializeAs(Name = "creditor_term_of_payment_id")] public int CreditorTermOfPaymentId { get; set; }
-        [DeserializeAs(Name = "debitor_term_of_payment_id")] public int Debitor_term_of_payment_id { get; set; }
+        [DeserializeAs(Name = "debitor_term_of_payment_id")] public int DebitorTermOfPaymentId { get; set; }
         [DeserializeAs(Name = "is_invoice_date_check_on")] public bool IsInvoiceDateCheckOn { get; set; }
         [DeserializeAs(Name = "is_using_delivery_date")] public bool IsUsingDeliveryDate { get; set; }
         [DeserializeAs(Name = "is_using_receivable_type")] public bool IsUsingReceivableType { get; set; }

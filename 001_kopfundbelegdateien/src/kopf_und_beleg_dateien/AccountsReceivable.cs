@@ -75,7 +75,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "dunning_date3")]
     public DateTime DunningDate3 { get; set; } = new DateTime(1, 1, 1);
     [DeserializeAs(Name = "evidence_type")]
-    public String Evidence_type { get; set; } = "";
+    public String EvidenceType { get; set; } = "";
     [DeserializeAs(Name = "kost1_cost_center_id")]
     public String Kost1CostCenterId { get; set; } = "";
     [DeserializeAs(Name = "kost2_cost_center_id")]
@@ -87,7 +87,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "open_item_number")]
     public String OpenItemNumber { get; set; } = "";
     [DeserializeAs(Name = "payment_inidicator")]
-    public String PaymentInidicator { get; set; } = "";
+    public String PaymentIndicator { get; set; } = "";
     [DeserializeAs(Name = "payment_method_type")]
     public String PaymentMethodType { get; set; } = "";
     [DeserializeAs(Name = "posting_description")]

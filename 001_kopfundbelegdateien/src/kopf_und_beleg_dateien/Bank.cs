@@ -21,9 +21,9 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "business_partner_bank_position")]
     public int BusinessPartnerBankPosition { get; set; }
     [DeserializeAs(Name = "country_code")]
-    public String Country_code { get; set; } = "";
+    public String CountryCode { get; set; } = "";
     [DeserializeAs(Name = "currency_code")]
-    public String Currency_code { get; set; } = "";
+    public String CurrencyCode { get; set; } = "";
     [DeserializeAs(Name = "differing_account_holder")]
     public String DifferingAccountHolder { get; set; } = "";
     [DeserializeAs(Name = "iban")]
@@ -37,7 +37,7 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "valid_from")]
     public DateTime ValidFrom { get; set; } = new DateTime(1, 1, 1);
     [DeserializeAs(Name = "valid_to")]
-    public DateTime Valid_to { get; set; } = new DateTime(1, 1, 1);
+    public DateTime ValidTo { get; set; } = new DateTime(1, 1, 1);
 
   }
 }

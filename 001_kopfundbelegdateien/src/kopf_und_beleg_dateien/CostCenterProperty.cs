@@ -8,6 +8,6 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "id")]
     public string Id { get; set; } = "";
     [DeserializeAs(Name = "characteristic_id")]
-    public string Characteristic_id { get; set; } = "";
+    public string CharacteristicId { get; set; } = "";
   }
 }

@@ -11,6 +11,6 @@ namespace Ixnovia.Company.Datev.Communicator.Accounting
     [DeserializeAs(Name = "valid_from")]
     public DateTime ValidFrom { get; set; } = new DateTime(1, 1, 1);
     [DeserializeAs(Name = "valid_to")]
-    public DateTime Valid_to { get; set; } = new DateTime(1, 1, 1);
+    public DateTime ValidTo { get; set; } = new DateTime(1, 1, 1);
   }
 }
