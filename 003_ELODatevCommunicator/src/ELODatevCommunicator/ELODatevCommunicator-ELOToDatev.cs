@@ -38,7 +38,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             }
 
             String fiscalYearID = "";
-            int impersonalAccountsLenght = 0;
+            int impersonalAccountsLength = 0;
             if (result)
             {
                 datevFiscalYear = Converter.DatevGeneral.GetFiscalYear(DatevBeraterNr, clientID, fiscalYear);
@@ -46,7 +46,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 if (datevFiscalYear != null)
                 {
                     fiscalYearID = datevFiscalYear.Id;
-                    impersonalAccountsLenght = datevFiscalYear.AccountLength;
+                    impersonalAccountsLength = datevFiscalYear.AccountLength;
                 }
                 else
                 {
@@ -94,7 +94,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
             if (result)
             {
-                WriteDatevAccountingSequences(datevAccountingSequenceList, clientID, fiscalYearID, exportID, impersonalAccountsLenght);
+                WriteDatevAccountingSequences(datevAccountingSequenceList, clientID, fiscalYearID, exportID, impersonalAccountsLength);
             }
 
             Converter.Protocol.AddExtendedLogEntry("Ende Datenübertragung ELO -> Datev.");
@@ -244,11 +244,11 @@ namespace Ixnovia.Application.ELODatevCommunicator
             return result;
         }
 
-        private void WriteDatevAccountingSequences(List<Ixnovia.Company.Datev.Communicator.Accounting.AccountingSequence> accountingSequences, String clientID, String fiscalYearID, String exportID, int impersonalAccountsLenght)
+        private void WriteDatevAccountingSequences(List<Ixnovia.Company.Datev.Communicator.Accounting.AccountingSequence> accountingSequences, String clientID, String fiscalYearID, String exportID, int impersonalAccountsLength)
         {
             int transferredAccountingRecordsCount = 0;
             int bookingsHavingKontenKlasse0 = 0;
-            int limeKontenKlasse0 = (int)Math.Pow(10, impersonalAccountsLenght - 1) - 1;
+            int limitKontenKlasse0 = (int)Math.Pow(10, impersonalAccountsLength - 1) - 1;
 
             Converter.Protocol.AddExtendedLogEntry("Start Übertragen der Datev-Buchungsstapel an Datev-Rewe");
             Converter.Database.tabYearVorlaufCounterMapping.AcceptChanges();
@@ -277,7 +277,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                             Global.Database.tabBookingsRow tabBookingsRow = accountingRecord.Tag as Global.Database.tabBookingsRow;
                             tabBookingsRow.BookingTransferredToDatev = true;
                             transferredBookings.Add(tabBookingsRow);
-                            if (tabBookingsRow.Account <= limeKontenKlasse0 || tabBookingsRow.ContraAccount <= limeKontenKlasse0)
+                            if (tabBookingsRow.Account <= limitKontenKlasse0 || tabBookingsRow.ContraAccount <= limitKontenKlasse0)
                             {
                                 Converter.Protocol.AddLogEntry(tabBookingsRow.ID, tabBookingsRow.AddInfoELO_GUID, ProtocolStatus.StatusOK_KK0, "Der Buchungssatz spricht mindestens ein Konto der Kontenklasse 0 an!");
                                 bookingsHavingKontenKlasse0++;
@@ -306,7 +306,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
             if (Converter.Settings.SettingsRow.LogK0Bookings && bookingsHavingKontenKlasse0 > 0)
             {
-                Converter.Protocol.AddLogEntry(ProtocolStatus.StatusOK_KK0, bookingsHavingKontenKlasse0.ToString() + " Buchungen mit Berührung der Kontenklasse 0 (= Konten <= " + limeKontenKlasse0.ToString() + ") an Datev übertragen");
+                Converter.Protocol.AddLogEntry(ProtocolStatus.StatusOK_KK0, bookingsHavingKontenKlasse0.ToString() + " Buchungen mit Berührung der Kontenklasse 0 (= Konten <= " + limitKontenKlasse0.ToString() + ") an Datev übertragen");
             }
 
             Converter.Protocol.AddExtendedLogEntry(accountingSequences.Count.ToString() + " Vorläufe mit insgesamt " + transferredAccountingRecordsCount.ToString() + " Buchungen an Datev-Rewe übertragen.");
@@ -360,13 +360,13 @@ namespace Ixnovia.Application.ELODatevCommunicator
             int year = minVoucherDate.Year;
 
             accountingSequence.ApplicationInformation = "ixnoviaELODatev";
-            accountingSequence.Description = "ixnoviaELODatev_ER_" + minVoucherDate.ToString("MM/yyyy") + "_" + GetNextAccoutingSequenceNo(year).ToString();
+            accountingSequence.Description = "ixnoviaELODatev_ER_" + minVoucherDate.ToString("MM/yyyy") + "_" + GetNextAccountingSequenceNo(year).ToString();
             accountingSequence.DateFrom = minVoucherDate;
             accountingSequence.DateTo = maxVoucherDate;
             accountingSequence.IsCommitted = Converter.Settings.SettingsRow.EstablishBookingsInDatev;
         }
 
-        private int GetNextAccoutingSequenceNo(int year)
+        private int GetNextAccountingSequenceNo(int year)
         {
             List<Global.Database.tabYearVorlaufCounterMappingRow> foundMappings = Converter.Database.tabYearVorlaufCounterMapping.Cast<Global.Database.tabYearVorlaufCounterMappingRow>().Where((currentMapping) => { return currentMapping.FiscalYear == year; }).ToList();
             Global.Database.tabYearVorlaufCounterMappingRow foundMapping = null;

@@ -17,10 +17,10 @@ namespace Ixnovia.Application.ELODatevCommunicator
         private string TransferTimeStamp { get; set; }
 
 
-        internal void AddLogEntry(int sQLTabBookingsID ,string eLOGUID, Ixnovia.Application.ELODatevCommunicator.ProtocolStatus protocolStatus, string text)
+        internal void AddLogEntry(int sqlTabBookingsID ,string eloGUID, Ixnovia.Application.ELODatevCommunicator.ProtocolStatus protocolStatus, string text)
         {
             Converter.Database.tabProtocol.AddtabProtocolRow(System.Convert.ToInt32(protocolStatus), text,
-                                                  sQLTabBookingsID, eLOGUID, this.TransferTimeStamp , "");
+                                                  sqlTabBookingsID, eloGUID, this.TransferTimeStamp , "");
         }
         internal void AddExtendedLogEntry(string text)
         {

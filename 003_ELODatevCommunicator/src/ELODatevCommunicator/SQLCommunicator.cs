@@ -70,7 +70,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
            
         }
 
-        private void AddPrimarayKeysToColumnMapping( DataTable table , Dictionary <string,string>columnMapping)
+        private void AddPrimaryKeysToColumnMapping( DataTable table , Dictionary <string,string>columnMapping)
         {
             if (table.PrimaryKey != null)
             {
@@ -94,7 +94,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
            
             if (excludePrimaryKeysColumns)
             {
-                AddPrimarayKeysToColumnMapping(table , columnMapping);               
+                AddPrimaryKeysToColumnMapping(table , columnMapping);               
             }
             try
             {
@@ -225,7 +225,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
             }
         }
-        internal void DeleteSQlTablesContent(List <string>tablesToClear , SqlConnection sqlConnection)
+        internal void DeleteSqlTablesContent(List <string>tablesToClear , SqlConnection sqlConnection)
         {
             foreach (string sqlTableName in tablesToClear)
             {

@@ -15,17 +15,17 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
         IntegerValidator _datevConsultNoValidator;
         IntegerValidator _datevMandateNoValidator;
-        StringValidator _sQLServerNameValidator;
-        StringValidator _sQLServerLoginNameValidator;
-        StringValidator _sQLServerPasswordValidator;
-        StringValidator _sQLServerDatabaseNameValidator;
+        StringValidator _sqlServerNameValidator;
+        StringValidator _sqlServerLoginNameValidator;
+        StringValidator _sqlServerPasswordValidator;
+        StringValidator _sqlServerDatabaseNameValidator;
         IntegerValidator _proxyPortValidator;
         IntegerValidator _webServicesTimeoutValidator;
 
-        StringValidator _dAtevConnectAPIBaseUrlValidator;
-        StringValidator _dAtevConnectAPIUserNameValidator;
-        StringValidator _dAtevConnectAPIPasswordValidator;
-        IntegerValidator _dAtevConnectAPIPageSizeValidator;
+        StringValidator _datevConnectAPIBaseUrlValidator;
+        StringValidator _datevConnectAPIUserNameValidator;
+        StringValidator _datevConnectAPIPasswordValidator;
+        IntegerValidator _datevConnectAPIPageSizeValidator;
 
         IntegerValidator _impersonalAccountValidator;
 
@@ -42,16 +42,16 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             _datevConsultNoValidator = new IntegerValidator("DatevBeraterNr") { BasicType = typeof(int), GeneralMessage = 6, EmptyAllowed = false, ZeroAllowed = false, LowerBound = 1001, UpperBound = 99999999 };
             _datevMandateNoValidator = new IntegerValidator("DatevMandantenNr") { BasicType = typeof(int), GeneralMessage = 7, EmptyAllowed = false, ZeroAllowed = false, LowerBound = 1, UpperBound = 999999999 };
-            _sQLServerNameValidator = new StringValidator("SQlServerName") { GeneralMessage = 8, MinLength = 1 };
-            _sQLServerLoginNameValidator = new StringValidator("SQLServerLoginName") { GeneralMessage = 9, MinLength = 1 };
-            _sQLServerPasswordValidator = new StringValidator("SQLServerLoginPassword") { GeneralMessage = 11, MinLength = 1 };
-            _sQLServerDatabaseNameValidator = new StringValidator("SQLDataBaseName") { GeneralMessage = 10, MinLength = 1 };
+            _sqlServerNameValidator = new StringValidator("SQlServerName") { GeneralMessage = 8, MinLength = 1 };
+            _sqlServerLoginNameValidator = new StringValidator("SQLServerLoginName") { GeneralMessage = 9, MinLength = 1 };
+            _sqlServerPasswordValidator = new StringValidator("SQLServerLoginPassword") { GeneralMessage = 11, MinLength = 1 };
+            _sqlServerDatabaseNameValidator = new StringValidator("SQLDataBaseName") { GeneralMessage = 10, MinLength = 1 };
             _proxyPortValidator = new IntegerValidator("ProxyPort") { BasicType = typeof(int), GeneralMessage = 22, EmptyAllowed = false, ZeroAllowed = true, LowerBound = 0, UpperBound = 99999 };
             _webServicesTimeoutValidator = new IntegerValidator("WebservicesTimeout") { BasicType = typeof(int), GeneralMessage = 31, EmptyAllowed = false, ZeroAllowed = false, LowerBound = 15, UpperBound = 1000 };
-            _dAtevConnectAPIBaseUrlValidator = new StringValidator("Datev-API Basis-Url") { GeneralMessage = 26, MinLength = 1 };
-            _dAtevConnectAPIUserNameValidator = new StringValidator("Datev-API UserName") { GeneralMessage = 27, MinLength = 1 };
-            _dAtevConnectAPIPasswordValidator = new StringValidator("Datev-API Passwordname") { GeneralMessage = 28, MinLength = 1 };
-            _dAtevConnectAPIPageSizeValidator = new IntegerValidator("DatevAPIPageSize") { BasicType = typeof(int), GeneralMessage = 40, EmptyAllowed = false, ZeroAllowed = false, LowerBound = 25, UpperBound = 1000 };
+            _datevConnectAPIBaseUrlValidator = new StringValidator("Datev-API Basis-Url") { GeneralMessage = 26, MinLength = 1 };
+            _datevConnectAPIUserNameValidator = new StringValidator("Datev-API UserName") { GeneralMessage = 27, MinLength = 1 };
+            _datevConnectAPIPasswordValidator = new StringValidator("Datev-API Passwordname") { GeneralMessage = 28, MinLength = 1 };
+            _datevConnectAPIPageSizeValidator = new IntegerValidator("DatevAPIPageSize") { BasicType = typeof(int), GeneralMessage = 40, EmptyAllowed = false, ZeroAllowed = false, LowerBound = 25, UpperBound = 1000 };
             _impersonalAccountValidator = new IntegerValidator("ImpersonalAccount") { BasicType = typeof(int), GeneralMessage = 36, LowerBound = 1, UpperBound = 99999999, EmptyAllowed = false, ZeroAllowed = false };
 
         }
@@ -216,30 +216,30 @@ namespace Ixnovia.Application.ELODatevCommunicator
                     break;
 
                 case "SQLServerName":
-                    if (_sQLServerNameValidator.Validate(value) == false)
+                    if (_sqlServerNameValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_sQLServerNameValidator.GeneralMessage;
+                        res.MessageID = (int)_sqlServerNameValidator.GeneralMessage;
                     }
                     break;
 
                 case "SQLServerLogin":
-                    if (_sQLServerLoginNameValidator.Validate(value) == false)
+                    if (_sqlServerLoginNameValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_sQLServerLoginNameValidator.GeneralMessage;
+                        res.MessageID = (int)_sqlServerLoginNameValidator.GeneralMessage;
                     }
                     break;
 
                 case "SQLServerPassword":
-                    if (_sQLServerPasswordValidator.Validate(value) == false)
+                    if (_sqlServerPasswordValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_sQLServerPasswordValidator.GeneralMessage;
+                        res.MessageID = (int)_sqlServerPasswordValidator.GeneralMessage;
                     }
                     break;
 
                 case "SQLServerDataBaseName":
-                    if (_sQLServerDatabaseNameValidator.Validate(value) == false)
+                    if (_sqlServerDatabaseNameValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_sQLServerDatabaseNameValidator.GeneralMessage;
+                        res.MessageID = (int)_sqlServerDatabaseNameValidator.GeneralMessage;
                     }
                     break;
 
@@ -257,29 +257,29 @@ namespace Ixnovia.Application.ELODatevCommunicator
                     break;
 
                 case "DatevAPIBaseURL":
-                    if (_dAtevConnectAPIBaseUrlValidator.Validate(value) == false)
+                    if (_datevConnectAPIBaseUrlValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_dAtevConnectAPIBaseUrlValidator.GeneralMessage;
+                        res.MessageID = (int)_datevConnectAPIBaseUrlValidator.GeneralMessage;
                     }
                     break;
 
                 case "DatevAPIUserName":
-                    if (_dAtevConnectAPIUserNameValidator.Validate(value) == false)
+                    if (_datevConnectAPIUserNameValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_dAtevConnectAPIUserNameValidator.GeneralMessage;
+                        res.MessageID = (int)_datevConnectAPIUserNameValidator.GeneralMessage;
                     }
                     break;
 
                 case "DatevAPIPassword":
-                    if (_dAtevConnectAPIPasswordValidator.Validate(value) == false)
+                    if (_datevConnectAPIPasswordValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_dAtevConnectAPIPasswordValidator.GeneralMessage;
+                        res.MessageID = (int)_datevConnectAPIPasswordValidator.GeneralMessage;
                     }
                     break;
                 case "DatevAPIPageSize":
-                    if (_dAtevConnectAPIPageSizeValidator.Validate(value) == false)
+                    if (_datevConnectAPIPageSizeValidator.Validate(value) == false)
                     {
-                        res.MessageID = (int)_dAtevConnectAPIPageSizeValidator.GeneralMessage;
+                        res.MessageID = (int)_datevConnectAPIPageSizeValidator.GeneralMessage;
                     }
                     break;
                 case "ImpersonalAccountsLowerBound":

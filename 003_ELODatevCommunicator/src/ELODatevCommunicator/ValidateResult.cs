@@ -28,6 +28,6 @@ namespace Ixnovia.Application.ELODatevCommunicator
         /// <summary>
         /// Gibt an, dass nicht validiert werden soll.
         /// </summary>
-        internal bool IsNotToBeValidatet { get; set; }
+        internal bool IsNotToBeValidated { get; set; }
     }
 }

@@ -48,11 +48,11 @@ namespace Ixnovia.Application.ELODatevCommunicator
         private xmlDBManager _xmlDBManager;
         private Protocol _protocol;
         private Licencing _licencing;
-        private SQLCommunicator _sQLCommunicator;
+        private SQLCommunicator _sqlCommunicator;
         private WebServices _webServices;
         private Communicator _datevCommunicator;
         private DatevToELO _datevToELO;
-        private ELOToDatev _eLOToDatev;
+        private ELOToDatev _eloToDatev;
         private DatevGeneral _datevGeneral;
         private Currencies _currencies;
         private bool _isInitialized;
@@ -313,11 +313,11 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             get
             {
-                if (_eLOToDatev == null)
+                if (_eloToDatev == null)
                 {
-                    _eLOToDatev = new ELOToDatev(this);
+                    _eloToDatev = new ELOToDatev(this);
                 }
-                return _eLOToDatev;
+                return _eloToDatev;
             }
         }
 
@@ -389,11 +389,11 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             get
             {
-                if (_sQLCommunicator == null)
+                if (_sqlCommunicator == null)
                 {
-                    _sQLCommunicator = new SQLCommunicator(this);
+                    _sqlCommunicator = new SQLCommunicator(this);
                 }
-                return _sQLCommunicator;
+                return _sqlCommunicator;
             }
         }
         internal Currencies Currencies
@@ -590,7 +590,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 {
                     mySQLConnection.Open();
 
-                    SQLCommunicator.DeleteSQlTablesContent(tablesToDelete, mySQLConnection);
+                    SQLCommunicator.DeleteSqlTablesContent(tablesToDelete, mySQLConnection);
                 }
 
                 catch

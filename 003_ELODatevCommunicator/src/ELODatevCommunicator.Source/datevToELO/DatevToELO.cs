@@ -331,22 +331,22 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 int lastAccountNumber = 0;
                 string lastDocumentField1 = "";
 
-                foreach (var dateVAccountsPayable in datevAccountsPayableReferences)
+                foreach (var datevAccountsPayable in datevAccountsPayableReferences)
                 {
-                    if(dateVAccountsPayable.AccountNumber != lastAccountNumber || dateVAccountsPayable.DocumentField1 != lastDocumentField1)
+                    if(datevAccountsPayable.AccountNumber != lastAccountNumber || datevAccountsPayable.DocumentField1 != lastDocumentField1)
                     {
                         tabAccountsPayableDueDatesRow newDueDatesRow = this.Converter.Database.tabAccountsPayableDueDates.NewtabAccountsPayableDueDatesRow();
-                        newDueDatesRow.CreditorNo = Converter.DatevCommunicator.AccountingCommunicator.GetRealAccountNo(dateVAccountsPayable.AccountNumber, datevFiscalYear.AccountLength);
-                        newDueDatesRow.DocumentField1 = dateVAccountsPayable.DocumentField1;
-                        newDueDatesRow.Date = dateVAccountsPayable.Date;
-                        newDueDatesRow.DueToDate = dateVAccountsPayable.DueDate;
-                        newDueDatesRow.DueToDays = dateVAccountsPayable.DueDays;
+                        newDueDatesRow.CreditorNo = Converter.DatevCommunicator.AccountingCommunicator.GetRealAccountNo(datevAccountsPayable.AccountNumber, datevFiscalYear.AccountLength);
+                        newDueDatesRow.DocumentField1 = datevAccountsPayable.DocumentField1;
+                        newDueDatesRow.Date = datevAccountsPayable.Date;
+                        newDueDatesRow.DueToDate = datevAccountsPayable.DueDate;
+                        newDueDatesRow.DueToDays = datevAccountsPayable.DueDays;
                         this.EliminateNullValues(newDueDatesRow);
                         this.Converter.Database.tabAccountsPayableDueDates.AddtabAccountsPayableDueDatesRow(newDueDatesRow);
                         newDueDatesRow.AcceptChanges();
 
-                        lastAccountNumber = dateVAccountsPayable.AccountNumber;
-                        lastDocumentField1 = dateVAccountsPayable.DocumentField1;
+                        lastAccountNumber = datevAccountsPayable.AccountNumber;
+                        lastDocumentField1 = datevAccountsPayable.DocumentField1;
                     }
                 }
 
@@ -921,10 +921,10 @@ namespace Ixnovia.Application.ELODatevCommunicator
             string costSystemID = "";
             string requiredCostSystemID = this.Converter.Settings.SettingsRow.CostSystemID.Trim();
             bool isProcessing = true;
-            List<CostSystem> datevCostSytems = this._accountingCommunicator.GetCostSystems(clientID, fiscalYearID);
+            List<CostSystem> datevCostSystems = this._accountingCommunicator.GetCostSystems(clientID, fiscalYearID);
 
             // Prüfung ob Kostsytem- IDs zur Verfügung stehen.
-            if (datevCostSytems != null && datevCostSytems.Count == 0)
+            if (datevCostSystems != null && datevCostSystems.Count == 0)
             {
                 this.Converter.Protocol.AddLogEntry(ProtocolStatus.StatusError,
                                               "In Datev-Rewe sind keine Kostenstellensysteme vorhanden.");
@@ -932,9 +932,9 @@ namespace Ixnovia.Application.ELODatevCommunicator
             }
 
             // Cost-System- anhand konkreter Angabe einer Cost-SystemID prüfen.
-            if (isProcessing && datevCostSytems != null && datevCostSytems.Count > 0 && requiredCostSystemID != "")
+            if (isProcessing && datevCostSystems != null && datevCostSystems.Count > 0 && requiredCostSystemID != "")
             {
-                if (datevCostSytems.Cast<CostSystem>().Where(c => c.Id == requiredCostSystemID).Count() == 1)
+                if (datevCostSystems.Cast<CostSystem>().Where(c => c.Id == requiredCostSystemID).Count() == 1)
                 {
                     costSystemID = requiredCostSystemID;
                 }
@@ -948,9 +948,9 @@ namespace Ixnovia.Application.ELODatevCommunicator
             }
 
             // Falls keine CostSystemID angegeben ist aber nur eine von Datev bereitgestellt wird, nutze diese.
-            if (isProcessing && datevCostSytems != null && datevCostSytems.Count == 1 && requiredCostSystemID == "")
+            if (isProcessing && datevCostSystems != null && datevCostSystems.Count == 1 && requiredCostSystemID == "")
             {
-                costSystemID = datevCostSytems[0].Id;
+                costSystemID = datevCostSystems[0].Id;
                 isProcessing = false;
             }
 
@@ -960,7 +960,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 string message = "Die KostsystemID konnte nicht ermittelt werden." + Environment.NewLine +
                                  "Bitte hinterlegen Sie in den Einstellungen eine gültige Kostenstellensystem-ID." +
                                  Environment.NewLine + "In Datev vorhandene Kostsysteme:" + Environment.NewLine;
-                foreach (CostSystem datevCostSystem in datevCostSytems)
+                foreach (CostSystem datevCostSystem in datevCostSystems)
                 {
                     message = message + "Kostsystem-Name: " + datevCostSystem.ShortName + Environment.NewLine +
                               "Kostsystem-Nummer: " + datevCostSystem.Number + Environment.NewLine + "Kostsystem-ID " + datevCostSystem.Id + Environment.NewLine;

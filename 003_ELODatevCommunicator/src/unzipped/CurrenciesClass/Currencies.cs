@@ -466,14 +466,14 @@ namespace Ixnovia.Application.ELODatevCommunicator
             (
                  string currencyCode
                 , decimal rate
-                , DateTime Day
-                ,int dimenesion
+                , DateTime day
+                ,int dimension
             )
         {
             CurrencyCode = currencyCode;
             Rate = rate;
-            this.Day = Day;
-            Dimension = dimenesion;
+            this.Day = day;
+            Dimension = dimension;
         }
 
         internal decimal Rate { get; set; }
