@@ -81,7 +81,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P1_FirstStartAsks_OkSavesAndSurvivesRestart_CancelDiscards()
+        public void FirstStartAsks_OkSavesAndSurvivesRestart_CancelDiscards()
         {
             Converter first = Start();
             Assert.Single(_startDialogs); // AskNewOrReloadForm
@@ -111,7 +111,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P1_FieldRules_ShowTheirMessage_AndLowerAboveUpperGives37()
+        public void FieldRules_ShowTheirMessage_AndLowerAboveUpperGives37()
         {
             Converter converter = Start();
             var errors = new ErrorProvider();
@@ -158,7 +158,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P3_TestDatevConnectionButton_AnswersFromTheStandIn()
+        public void TestDatevConnectionButton_AnswersFromTheStandIn()
         {
             Converter converter = Start();
             using (var datev = new StandIn("datev_api.py", StandIn.DataFile("datev.json"), "datev", "geheim"))
@@ -177,7 +177,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P4_LicenceInfo_NoLicenceFile_DamagedLicenceFile()
+        public void LicenceInfo_NoLicenceFile_DamagedLicenceFile()
         {
             Converter converter = Start();
             string shown = null;
@@ -196,7 +196,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P5_ProgramInfo_ShowsNameSerialAndVersions()
+        public void ProgramInfo_ShowsNameSerialAndVersions()
         {
             Converter converter = Start();
             var labels = new Dictionary<string, string>();
@@ -217,7 +217,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void P7_AtKey_AsksImperatorPassword_WrongGives35_RightOpensInternalFunctions()
+        public void AtKey_AsksImperatorPassword_WrongGives35_RightOpensInternalFunctions()
         {
             Converter converter = Start();
             var passwords = new Queue<string>(new[] { "falsch", ImperatorPassword });

@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests.Transfer
 {
     /// <summary>
-    /// Die Übertragungen Datev -> ELO (P8) und ELO -> Datev (P9) gegen die Stand-ins (DATEV-API, ELOs SQL-Server, EZB-Kurse):
+    /// Die Übertragungen Datev -> ELO und ELO -> Datev gegen die Stand-ins (DATEV-API, ELOs SQL-Server, EZB-Kurse):
     /// hinter der Lizenzprüfung über den Converter, so wie Program.Main sie verbindet; der Start selbst als Prozess mit dem DAS-Stand-in.
     /// </summary>
     public sealed class TransferTests : IDisposable
@@ -176,7 +176,7 @@ namespace Tests.Transfer
         }
 
         [Fact]
-        public void P8_DatevToELO_FillsTheELOTablesWithinTheRangesOfTheSettings()
+        public void DatevToELO_FillsTheELOTablesWithinTheRangesOfTheSettings()
         {
             Execute("INSERT INTO tabCreditors (CreditorNo, Name) VALUES (79999, 'Alter Kreditor')");
 
@@ -220,7 +220,7 @@ namespace Tests.Transfer
         }
 
         [Fact]
-        public void P9_ELOToDatev_PostsOneSequencePerMonth_ConvertsForeignCurrency_FlagsTheBookings_AndWritesTheProtocol()
+        public void ELOToDatev_PostsOneSequencePerMonth_ConvertsForeignCurrency_FlagsTheBookings_AndWritesTheProtocol()
         {
             Execute(BookingColumns +
                     "('" + ExportID + "','RE-100','2024-01-15',119.00,'EUR',70000,4000,9,'Büromaterial','100','G1','RE-100/2024')," +
@@ -270,7 +270,7 @@ namespace Tests.Transfer
         }
 
         [Fact]
-        public void P9_InvalidBookings_AreLoggedWithTheirIDs_AndNothingIsPosted()
+        public void InvalidBookings_AreLoggedWithTheirIDs_AndNothingIsPosted()
         {
             Execute(BookingColumns +
                     "('" + ExportID + "','RE-1','2024-01-15',0,'',70000,4000,0,'Betrag 0','','G1','')," +

@@ -146,7 +146,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
         private bool HasForeignCurrenciesBookings()
         {
-            return this.Converter.Database.tabBookings.Cast<Global.Database.tabBookingsRow>().Where((tabBookingsRow) => { return tabBookingsRow.CurrencyCode.Trim().Length > 0 && tabBookingsRow.CurrencyCode.Trim() != "EUR"; }).Count() > 0;
+            return this.Converter.Database.tabBookings.Where((tabBookingsRow) => { return tabBookingsRow.CurrencyCode.Trim().Length > 0 && tabBookingsRow.CurrencyCode.Trim() != "EUR"; }).Count() > 0;
         }
 
         private bool ValidateBookings(Ixnovia.Company.Datev.Communicator.Accounting.FiscalYear fiscalYear)
@@ -164,7 +164,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 bool bookingInvalid = false;
                 logEntry = "Die Buchungs-Position mit der ID: " + tabBookingsRow.ID.ToString() + " weist folgende Fehler auf :";
 
-                if (tabBookingsRow.Amount == (decimal)0)
+                if (tabBookingsRow.Amount == 0)
                 {
                     logEntry += Environment.NewLine + "Der Buchunugsbetrag  darf nicht 0 sein.";
                     bookingInvalid = true;
@@ -204,7 +204,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                         bookingInvalid = true;
                     }
 
-                    if (currencyIsValid && !Converter.Database.tabCurrencies.Cast<Global.Database.tabCurrenciesRow>().Any((tabCurrenciesRow) => { return tabCurrenciesRow.CurrencyCode == tabBookingsRow.CurrencyCode; }))
+                    if (currencyIsValid && !Converter.Database.tabCurrencies.Any((tabCurrenciesRow) => { return tabCurrenciesRow.CurrencyCode == tabBookingsRow.CurrencyCode; }))
                     {
                         logEntry += Environment.NewLine + "Die Währung " + tabBookingsRow.CurrencyCode + " wurde nicht für den EZB-Kursabruf aktiviert.";
                         currencyIsValid = false;
@@ -349,8 +349,8 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
         private void SetAccountingSequenceHeaderInfos(Ixnovia.Company.Datev.Communicator.Accounting.AccountingSequence accountingSequence)
         {
-            DateTime minVoucherDate = accountingSequence.AccountingRecords.Cast<Company.Datev.Communicator.Accounting.AccountingRecord>().Select((accountingRecord) => { return accountingRecord.Date; }).Min();
-            DateTime maxVoucherDate = accountingSequence.AccountingRecords.Cast<Company.Datev.Communicator.Accounting.AccountingRecord>().Select((accountingRecord) => { return accountingRecord.Date; }).Max();
+            DateTime minVoucherDate = accountingSequence.AccountingRecords.Select((accountingRecord) => { return accountingRecord.Date; }).Min();
+            DateTime maxVoucherDate = accountingSequence.AccountingRecords.Select((accountingRecord) => { return accountingRecord.Date; }).Max();
 
             if ((minVoucherDate.Month != maxVoucherDate.Month) || (minVoucherDate.Year != maxVoucherDate.Year))
             {
@@ -368,7 +368,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
         private int GetNextAccountingSequenceNo(int year)
         {
-            List<Global.Database.tabYearVorlaufCounterMappingRow> foundMappings = Converter.Database.tabYearVorlaufCounterMapping.Cast<Global.Database.tabYearVorlaufCounterMappingRow>().Where((currentMapping) => { return currentMapping.FiscalYear == year; }).ToList();
+            List<Global.Database.tabYearVorlaufCounterMappingRow> foundMappings = Converter.Database.tabYearVorlaufCounterMapping.Where((currentMapping) => { return currentMapping.FiscalYear == year; }).ToList();
             Global.Database.tabYearVorlaufCounterMappingRow foundMapping = null;
 
             if (foundMappings != null && foundMappings.Count > 0)
@@ -391,9 +391,9 @@ namespace Ixnovia.Application.ELODatevCommunicator
             Converter.Protocol.AddExtendedLogEntry("Start umwandeln der Tabellenzeilen tabBooking in Datev-Buchungssatzobjekte");
             if (Converter.Database.tabBookings.Count > 0)
             {
-                Global.Database.tabBookingsRow[] bookingsRows = Converter.Database.tabBookings.Cast<Global.Database.tabBookingsRow>().OrderBy((bookingRow) => { return bookingRow.VoucherDate.Year; })
+                Global.Database.tabBookingsRow[] bookingsRows = Converter.Database.tabBookings.OrderBy((bookingRow) => { return bookingRow.VoucherDate.Year; })
                                                                        .ThenBy((bookingRow) => { return bookingRow.VoucherDate.Month; })
-                                                                       .ThenBy((bookingRow) => { return bookingRow.AddInfoELO_GUID; }).ToList().ToArray();
+                                                                       .ThenBy((bookingRow) => { return bookingRow.AddInfoELO_GUID; }).ToArray();
 
                 foreach (Global.Database.tabBookingsRow tabBookingsRow in bookingsRows)
                 {
@@ -548,7 +548,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             if (result)
             {
                 decimal euroValue = Math.Abs(tabBookingsRow.Amount);
-                decimal foreignCurrencyValue = euroValue / (currentExchangeRate.Rate * (decimal)currentExchangeRate.Dimension);
+                decimal foreignCurrencyValue = euroValue / (currentExchangeRate.Rate * currentExchangeRate.Dimension);
                 accountingRecord.Amount = Math.Round(foreignCurrencyValue, 2, MidpointRounding.ToEven);
                 accountingRecord.BaseTransactionAmount = euroValue;
                 accountingRecord.CurrencyCode = tabBookingsRow.CurrencyCode;
@@ -625,7 +625,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             List<String> currencies;
 
-            currencies = Converter.Database.tabBookings.Cast<Global.Database.tabBookingsRow>().Where((tabBookingsRow) => { return tabBookingsRow.CurrencyCode.Length > 0 && tabBookingsRow.CurrencyCode.Trim().ToUpper() != "EUR"; }).Select((tabBookingsRow) => { return tabBookingsRow.CurrencyCode.ToUpper().Trim(); }).Distinct().ToList();
+            currencies = Converter.Database.tabBookings.Where((tabBookingsRow) => { return tabBookingsRow.CurrencyCode.Length > 0 && tabBookingsRow.CurrencyCode.Trim().ToUpper() != "EUR"; }).Select((tabBookingsRow) => { return tabBookingsRow.CurrencyCode.ToUpper().Trim(); }).Distinct().ToList();
             return currencies;
         }
 

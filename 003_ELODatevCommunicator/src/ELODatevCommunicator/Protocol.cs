@@ -26,7 +26,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             if (Converter.ExtendedLog)
             {
-                Converter.Database.tabProtocol.AddtabProtocolRow(0, text,0, "" , TransferTimeStamp, "");
+                Converter.Database.tabProtocol.AddtabProtocolRow(System.Convert.ToInt32(ProtocolStatus.NONE), text,0, "" , TransferTimeStamp, "");
             }
         }
 
@@ -59,13 +59,13 @@ namespace Ixnovia.Application.ELODatevCommunicator
             if (writeProtocolToELO)
             {
 
-                hasErrors = (from protocol in Converter.Database.tabProtocol.Cast<Ixnovia.Application.ELODatevCommunicator.Global.Database.tabProtocolRow>()
+                hasErrors = (from protocol in Converter.Database.tabProtocol
                              where protocol.Status == System.Convert.ToInt32(ProtocolStatus.StatusError)
                              select protocol).Count() > 0;
 
                 if (Converter.Settings.SettingsRow.LogK0Bookings)
                 {
-                    hasK0Bookings = (from protocol in Converter.Database.tabProtocol.Cast<Ixnovia.Application.ELODatevCommunicator.Global.Database.tabProtocolRow>()
+                    hasK0Bookings = (from protocol in Converter.Database.tabProtocol
                                      where protocol.Status == System.Convert.ToInt32(ProtocolStatus.StatusOK_KK0)
                                      select protocol).Count() > 0;
 

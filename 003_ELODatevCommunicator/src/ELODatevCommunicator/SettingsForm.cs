@@ -105,7 +105,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             try
             {
                 //Das Handbuch im Web aufrufen
-                System.Diagnostics.Process.Start("https://manuals.vendor.example/elodatevcommunicator/");
+                System.Diagnostics.Process.Start(Converter.MANUALURL);
             }
             catch (Exception ex)
             {

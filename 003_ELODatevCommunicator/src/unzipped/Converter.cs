@@ -456,7 +456,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 var dbVersion = this.Database.tabDataBaseVersion.Rows[0]["Version"].ToString();
                 string[] val = { "." };
 
-                var version = dbVersion.Split(val, StringSplitOptions.None).ToArray();
+                var version = dbVersion.Split(val, StringSplitOptions.None);
 
                 return new ixnoviaVersionInfo(Convert.ToInt32(version[0]), Convert.ToInt32(version[1]), Convert.ToInt32(version[2]));
 

@@ -86,7 +86,6 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 if (datevFiscalYear != null)
                 {
                     datevFiscalYearID = datevFiscalYear.Id;
-                    int accountLength = datevFiscalYear.AccountLength;
                 }
                 else
                 {
@@ -199,7 +198,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 foreach (Creditor datevCreditor in datevCreditors)
                 {
                     tabCreditorsRow newCreditorsRow = this.Converter.Database.tabCreditors.NewtabCreditorsRow();
-                    newCreditorsRow.CreditorNo = Converter.DatevCommunicator.AccountingCommunicator.GetRealAccountNo(datevCreditor.AccountNumber, datevFiscalYear.AccountLength); ;
+                    newCreditorsRow.CreditorNo = Converter.DatevCommunicator.AccountingCommunicator.GetRealAccountNo(datevCreditor.AccountNumber, datevFiscalYear.AccountLength);
                     newCreditorsRow.Name = datevCreditor.Caption;
 
                     // UStId-Nr. & Ländercodebestimmung.
@@ -256,17 +255,17 @@ namespace Ixnovia.Application.ELODatevCommunicator
                     switch (addressTypeIndex)
                     {
                         case 0:
-                            datevAddresses = creditor.Addresses.Cast<Address>()
+                            datevAddresses = creditor.Addresses
                                                   .Where(a => a.AddressType.ToLower() == "not_specified").ToList();
                             break;
 
                         case 1:
-                            datevAddresses = creditor.Addresses.Cast<Address>()
+                            datevAddresses = creditor.Addresses
                                                   .Where(a => a.AddressType.ToLower() == "street_address").ToList();
                             break;
 
                         case 2:
-                            datevAddresses = creditor.Addresses.Cast<Address>()
+                            datevAddresses = creditor.Addresses
                                                   .Where(a => a.AddressType.ToLower() == "post_office_box_address").ToList();
                             break;
                     }
@@ -317,7 +316,6 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
             var datevAccountsPayableReferences = _accountingCommunicator.GetAccountsPayable(clientID, datevFiscalYear.Id, accountFrom, accountTo, true, false);
             datevAccountsPayableReferences = datevAccountsPayableReferences
-                                                       .Cast<AccountsPayable>()
                                                        .Where( accountPayable => accountPayable.DocumentField1.Trim().Length > 0 && accountPayable.OpenBalanceOfItem != 0 )
                                                        .OrderBy( accountPayable => accountPayable.AccountNumber )
                                                        .ThenBy( accountPayable => accountPayable.DocumentField1 )
@@ -465,17 +463,17 @@ namespace Ixnovia.Application.ELODatevCommunicator
                     switch (addressTypeIndex)
                     {
                         case 0:
-                            datevAddresses = debitor.Addresses.Cast<Address>()
+                            datevAddresses = debitor.Addresses
                                                   .Where(a => a.AddressType.ToLower() == "not_specified").ToList();
                             break;
 
                         case 1:
-                            datevAddresses = debitor.Addresses.Cast<Address>()
+                            datevAddresses = debitor.Addresses
                                                   .Where(a => a.AddressType.ToLower() == "street_address").ToList();
                             break;
 
                         case 2:
-                            datevAddresses = debitor.Addresses.Cast<Address>()
+                            datevAddresses = debitor.Addresses
                                                   .Where(a => a.AddressType.ToLower() == "post_office_box_address").ToList();
                             break;
                     }
@@ -934,7 +932,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             // Cost-System- anhand konkreter Angabe einer Cost-SystemID prüfen.
             if (isProcessing && datevCostSystems != null && datevCostSystems.Count > 0 && requiredCostSystemID != "")
             {
-                if (datevCostSystems.Cast<CostSystem>().Where(c => c.Id == requiredCostSystemID).Count() == 1)
+                if (datevCostSystems.Where(c => c.Id == requiredCostSystemID).Count() == 1)
                 {
                     costSystemID = requiredCostSystemID;
                 }

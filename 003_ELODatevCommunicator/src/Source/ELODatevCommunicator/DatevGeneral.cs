@@ -55,7 +55,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             string lReturn = "";
             this.Converter.Protocol.AddExtendedLogEntry("Start Ermittlung der Datev-ClientID zu Mandanten-Nr. " + clientNo.ToString());
             int maxRep = 3;
-            for (int rep = 0, loopTo = maxRep - 1; rep <= loopTo; rep++)
+            for (int rep = 0; rep < maxRep; rep++)
             {
                 try
                 {
@@ -118,7 +118,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             List<FiscalYear> fyList = this._accountingCommunicator.GetFiscalYears(clientID);
             if ((fyList != null && fyList.Count > 0))
             {
-                List<FiscalYear> fys = fyList.Cast<FiscalYear>().Where(y => y.Begin.Year == year).ToList();
+                List<FiscalYear> fys = fyList.Where(y => y.Begin.Year == year).ToList();
                 if (fys != null && fys.Count == 1)
                 {
                     fyear = fys[0];
@@ -150,7 +150,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
 
         internal void APIActionEventHandler(Object sender, Ixnovia.Company.Datev.Communicator.APIActionEventArgs e)
         {
-            if (((object)this.Converter.DatevCommunicator.AccountingCommunicator) != null && (e.Action != null && e.Action.Length > 0))
+            if (this.Converter.DatevCommunicator.AccountingCommunicator != null && (e.Action != null && e.Action.Length > 0))
             {
                 this.Converter.Protocol.AddExtendedLogEntry("API-Log:" + Environment.NewLine + e.Action);
             }

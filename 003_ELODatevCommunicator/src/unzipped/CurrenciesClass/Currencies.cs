@@ -520,7 +520,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
             DateTime dateFrom = day.AddDays(-6);
             DateTime dateTo = day;
 
-            var foundExchangeRates = (from exItem in this.Cast<ExchangeRate>()
+            var foundExchangeRates = (from exItem in this
                                       where exItem.Day >= dateFrom && exItem.Day <= dateTo
                                       orderby exItem.Day descending
                                       select exItem).ToList<ExchangeRate>();
