@@ -12,7 +12,7 @@ namespace Tests.Common
     /// </summary>
     public sealed class EloSqlServer : IDisposable
     {
-        private static readonly string SchemaScript = Path.Combine(StandIn.RepoRoot, "003_ELODatevCommunicator", "src", "ELODatevCommunicator", "ELO-Database.sql");
+        private static readonly string SchemaScript = Path.Combine(StandIn.RepoRoot, "ELODatevCommunicator", "src", "ELODatevCommunicator", "ELO-Database.sql");
         private readonly StandIn _server = new StandIn("tds_server.py", "\"" + SchemaScript + "\"", "elo", "geheim", "ELO");
 
         public int Port { get { return _server.Port; } }

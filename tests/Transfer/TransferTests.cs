@@ -103,7 +103,7 @@ namespace Tests.Transfer
         private string ProgramFolder()
         {
             string program = Path.Combine(_dataPath, "program");
-            string built = Path.Combine(StandIn.RepoRoot, "003_ELODatevCommunicator", "bin", "Release", "net48");
+            string built = Path.Combine(StandIn.RepoRoot, "ELODatevCommunicator", "bin", "Release", "net48");
             Directory.CreateDirectory(program);
             foreach (string file in Directory.GetFiles(built).Where(f => !Path.GetFileName(f).StartsWith("ELODatevCommunicator-Data")))
             {

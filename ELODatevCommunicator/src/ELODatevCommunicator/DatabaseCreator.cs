@@ -7,7 +7,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
     #region "Class DataBaseCreator"
 
     /// <summary>
-    /// ELODatevImport シ Data-Generator
+    /// ELODatevImport - Data-Generator
     /// </summary>
     internal class DatabaseCreator
     {
