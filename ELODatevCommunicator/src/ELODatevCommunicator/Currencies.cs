@@ -111,9 +111,7 @@ namespace Ixnovia.Application.ELODatevCommunicator
                 while (!streamReader.EndOfStream)
                 {
                     var line = streamReader.ReadLine();
-                    List<string> fields = new List<string>();
-
-                    fields = Split(line, delimiter, textFieldDelimiter);
+                    List<string> fields = Split(line, delimiter, textFieldDelimiter);
                     lineNo++;
                     if (fields != null && fields.Count > 0 && fields[0].Trim().Length > 0 && fields[0] != "\"\"" && fields[0].Trim().Length > 0)
                     {
