@@ -8,7 +8,7 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-// Typen des Webverweises wssdi_dataexchange2 (siehe IxnoviaWCF.cs), nur soweit sie dort genannt werden.
+// Typen des Webverweises wssdi_dataexchange2 (siehe wssdi_dataexchange2.cs)
 namespace oblaDor.de.ixnovia.das
 {
     /// <remarks/>
