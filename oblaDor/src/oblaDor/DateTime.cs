@@ -24,7 +24,6 @@ namespace oblaDor
 
 		public static string GetMonthName(int MonthNo)
 		{
-			string GetMonthNameRet = default;
 			string Name = "";
 			switch (MonthNo)
 			{
@@ -90,13 +89,11 @@ namespace oblaDor
 					}
 			}
 
-			GetMonthNameRet = Name;
-			return GetMonthNameRet;
+			return Name;
 		}
 
 		public static int GetMonthNo(string Month)
 		{
-			int GetMonthNoRet = default;
 			string MonthValue = Month.ToUpper();
 			int No = 0;
 
@@ -169,13 +166,11 @@ namespace oblaDor
 					}
 			}
 
-			GetMonthNoRet = No;
-			return GetMonthNoRet;
+			return No;
 		}
 
 		public static int GetDaysInMonth(int MonthNo)
 		{
-			int GetDaysInMonthRet = default;
 			int Days = 0;
 			switch (MonthNo)
 			{
@@ -241,13 +236,11 @@ namespace oblaDor
 					}
 			}
 
-			GetDaysInMonthRet = Days;
-			return GetDaysInMonthRet;
+			return Days;
 		}
 
 		public static string[] MonthList()
 		{
-			string[] MonthListRet = default;
 			var Monats = new string[13];
 			int Index = default;
 
@@ -258,16 +251,12 @@ namespace oblaDor
 				Index += 1;
 			}
 			while (Index <= 11);
-			MonthListRet = Monats;
-			return MonthListRet;
+			return Monats;
 		}
 
 		public static int CalendarWeek(System.DateTime CurrentDay)
 		{
-			int CalendarWeekRet = default;
 			var cal = new System.Globalization.GregorianCalendar();
-			var current = System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.CalendarWeekRule;
-			var firstday = System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
 			int CalendarWeekNo = cal.GetWeekOfYear(CurrentDay, System.Globalization.CalendarWeekRule.FirstFullWeek, System.DayOfWeek.Monday);
 			bool Found = default;
 			DateTime.GetCalendardWeekResult Result;
@@ -347,13 +336,11 @@ namespace oblaDor
 				CalendarWeekNo = StartCalendarWeek - iStartCalendarWeek;
 			}
 
-			CalendarWeekRet = CalendarWeekNo;
-			return CalendarWeekRet;
+			return CalendarWeekNo;
 		}
 
 		public static System.DateTime GetDate(System.DateTime MonthStartDate, int CalenderWeek, System.DayOfWeek DayName)
 		{
-			System.DateTime GetDateRet = default;
 			int StartCalenderWeek = CalendarWeek(MonthStartDate);
 			System.DateTime StartDate = GetFirstDayOfWeek(MonthStartDate);
 			int Delta = CalenderWeek - StartCalenderWeek;
@@ -397,13 +384,11 @@ namespace oblaDor
 					}
 			}
 
-			GetDateRet = StartDate.AddDays(Offset);
-			return GetDateRet;
+			return StartDate.AddDays(Offset);
 		}
 
 		internal static GetCalendardWeekResult GetFirstCalendardWeek(int Year)
 		{
-			GetCalendardWeekResult GetFirstCalendardWeekRet = new GetCalendardWeekResult();
 			int CalendarWeksOfBeforeYear = GetCalendardWeeksOfYear(Year - 1);
 			System.DateTime NewYear = Convert.ToDateTime("01.01." + Microsoft.VisualBasic.Strings.Format(Year, "0000"));
 			System.DateTime FirstDayOfWeek = GetFirstDayOfWeek(NewYear);
@@ -425,26 +410,22 @@ namespace oblaDor
 					}
 			}
 
-			DateTime.GetCalendardWeekResult argGetCalendardWeekResult = new GetCalendardWeekResult();
-			argGetCalendardWeekResult.CalendarWeekNo = Result;
-			argGetCalendardWeekResult.DateFrom = FirstDayOfWeek;
-			argGetCalendardWeekResult.DateTo = argGetCalendardWeekResult.DateFrom.AddDays(6);
-			GetFirstCalendardWeekRet = argGetCalendardWeekResult;
-			return GetFirstCalendardWeekRet;
+			DateTime.GetCalendardWeekResult weekResult = new GetCalendardWeekResult();
+			weekResult.CalendarWeekNo = Result;
+			weekResult.DateFrom = FirstDayOfWeek;
+			weekResult.DateTo = weekResult.DateFrom.AddDays(6);
+			return weekResult;
 		}
 
 		public static System.DateTime GetFirstDayOfWeek(System.DateTime Day)
 		{
-			System.DateTime GetFirstDayOfWeekRet = default;
 			while (Day.DayOfWeek != System.DayOfWeek.Monday)
 				Day = Day.AddDays(-1);
-			GetFirstDayOfWeekRet = Day;
-			return GetFirstDayOfWeekRet;
+			return Day;
 		}
 
 		internal static int GetCalendardWeeksOfYear(int Year)
 		{
-			int GetCalendardWeeksOfYearRet = default;
 			System.DateTime NewYear = Convert.ToDateTime("01.01." + Microsoft.VisualBasic.Strings.Format(Year, "0000"));
 			System.DateTime NewYearsEve = Convert.ToDateTime("31.12." + Microsoft.VisualBasic.Strings.Format(Year, "0000"));
 			int CalendarWeeksOfYear = 52;
@@ -453,8 +434,7 @@ namespace oblaDor
 				CalendarWeeksOfYear = 53;
 			}
 
-			GetCalendardWeeksOfYearRet = CalendarWeeksOfYear;
-			return GetCalendardWeeksOfYearRet;
+			return CalendarWeeksOfYear;
 		}
 
 		public static string SqlDate(System.DateTime Value, bool WithTime)
@@ -557,7 +537,6 @@ namespace oblaDor
 
 		public static int GetRelativeMonth(int BeginFiscalYearMonth, int CalendarMonth)
 		{
-			int GetRelativeMonthRet = default;
 			int Monat = 0;
 			if (BeginFiscalYearMonth < 1 | BeginFiscalYearMonth > 12)
 			{
@@ -580,18 +559,15 @@ namespace oblaDor
 				Monat = CalendarMonth;
 			}
 
-			GetRelativeMonthRet = Monat;
-			return GetRelativeMonthRet;
+			return Monat;
 		}
 
 		public static decimal GetIndustryHours(int NormalMinutes)
 		{
-			decimal GetIndustryHoursRet = default;
 			int Hours = NormalMinutes / 60;
 			NormalMinutes -= Hours * 60;
 			decimal Minuten = Convert.ToDecimal(Math.Round(NormalMinutes / 60d, 2));
-			GetIndustryHoursRet = Hours + Minuten;
-			return GetIndustryHoursRet;
+			return Hours + Minuten;
 		}
 
 		public static System.DateTime GetNISTTime(int Port, int TimeOut)
@@ -611,10 +587,8 @@ namespace oblaDor
 				Port = 13;
 			}
 
-			string[] sAmericanSite = AmericanSites;
-			for (int i = 0, loopTo = sAmericanSite.Length - 1; i <= loopTo; i++)
+			foreach (string AmericanSite in AmericanSites)
 			{
-				string AmericanSite = sAmericanSite[i];
 				bool OK = true;
 				TcpClient c;
 				string ErrorMessageItem;
@@ -758,7 +732,6 @@ namespace oblaDor
 
 		public static bool IsDateRangeConflict(DateRange Range1, DateRange Range2, bool ConsiderTime)
 		{
-			bool IsDateRangeConflictRet = default;
 			bool DateRangeConflict = false;
 			if (!ConsiderTime)
 			{
@@ -791,17 +764,14 @@ namespace oblaDor
 				}
 			}
 
-			IsDateRangeConflictRet = DateRangeConflict;
-			return IsDateRangeConflictRet;
+			return DateRangeConflict;
 		}
 
 		public static int GetNormalMinutes(decimal IndustryHours)
 		{
-			int GetNormalMinutesRet = default;
 			int Hours = Convert.ToInt32(IndustryHours);
 			int Minutes = Convert.ToInt32((IndustryHours - Hours) * 60);
-			GetNormalMinutesRet = Hours * 60 + Minutes;
-			return GetNormalMinutesRet;
+			return Hours * 60 + Minutes;
 		}
 
 		public struct TimeValue
@@ -814,7 +784,6 @@ namespace oblaDor
 
 		public static TimeValue GetTimeValue(long MilliSeconds)
 		{
-			TimeValue GetTimeValueRet = default;
 			var TimeValue = new TimeValue();
 			TimeValue.Hours = 0;
 			TimeValue.Minutes = 0;
@@ -832,8 +801,7 @@ namespace oblaDor
 				TimeValue.MilliSeconds = (int)Value;
 			}
 
-			GetTimeValueRet = TimeValue;
-			return GetTimeValueRet;
+			return TimeValue;
 		}
 
 		public struct DateRange

@@ -19,9 +19,9 @@ namespace oblaDor
         }
 
         [Obsolete("The method Netto19 was not taken over to Ixnovia.Math.Mathfunctions.")]
-        public static double Netto19(double NetAmount, double UstAmont)
+        public static double Netto19(double NetAmount, double UstAmount)
         {
-            return Netto19(NetAmount, UstAmont, 0.05);
+            return Netto19(NetAmount, UstAmount, 0.05);
         }
 
         [Obsolete("The method Netto19 was not taken over to Ixnovia.Math.Mathfunctions.")]

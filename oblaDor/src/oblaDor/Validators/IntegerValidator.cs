@@ -129,32 +129,32 @@ namespace oblaDor.Validators
         public Type BasicType {
             get { return _BasicType; }
             set {
-                bool flag = false;
+                bool valid = false;
                 if (Operators.CompareString(value.Name, "Byte", false) == 0) {
-                    flag = true;
+                    valid = true;
                     _BasicType = typeof(byte);
-                    _LowerBound = 0L;
-                    _UpperBound = 255L;
+                    _LowerBound = byte.MinValue;
+                    _UpperBound = byte.MaxValue;
                 }
                 if (Operators.CompareString(value.Name, "Int16", false) == 0) {
-                    flag = true;
+                    valid = true;
                     _BasicType = typeof(short);
-                    _LowerBound = -32768L;
-                    _UpperBound = 32767L;
+                    _LowerBound = short.MinValue;
+                    _UpperBound = short.MaxValue;
                 }
                 if (Operators.CompareString(value.Name, "Int32", false) == 0) {
-                    flag = true;
+                    valid = true;
                     _BasicType = typeof(int);
-                    _LowerBound = -2147483648L;
-                    _UpperBound = 2147483647L;
+                    _LowerBound = int.MinValue;
+                    _UpperBound = int.MaxValue;
                 }
                 if (Operators.CompareString(value.Name, "Int64", false) == 0) {
-                    flag = true;
+                    valid = true;
                     _BasicType = typeof(long);
                     _LowerBound = long.MinValue;
                     _UpperBound = long.MaxValue;
                 }
-                if (!flag) {
+                if (!valid) {
                     throw new ArgumentException("Datentyp wird nicht unterstützt.\r\nDer Validator unterstützt nur Byte, int16, int32 und int64");
                 }
             }
@@ -259,9 +259,9 @@ namespace oblaDor.Validators
 
         public override bool Validate(object Value)
         {
-            bool flag = false;
-            bool flag2 = true;
-            if ((object)_BasicType == null) {
+            bool valid = false;
+            bool ok = true;
+            if (_BasicType == null) {
                 throw new InvalidOperationException("Basisdatentyp wurde noch nicht festgelegt.");
             }
             if (GeneralMessage == null) {
@@ -277,26 +277,26 @@ namespace oblaDor.Validators
             if (Bypasses != null & Value != null) {
                 foreach (string byPass in Bypasses) {
                     if (Operators.CompareString(Value.ToString(), byPass, false) == 0) {
-                        flag = true;
+                        valid = true;
                         break;
                     }
                 }
             }
-            if (!flag) {
+            if (!valid) {
                 if (Value.ToString().Trim().Length == 0) {
                     if (!_IsEmptyAllowed) {
                         _InValidateMessage = RuntimeHelpers.GetObjectValue(_IsEmptyMessage);
-                        flag = false;
-                        flag2 = false;
+                        valid = false;
+                        ok = false;
                     } else {
-                        flag = true;
-                        flag2 = false;
+                        valid = true;
+                        ok = false;
                     }
                 }
-                if (flag2) {
-                    flag = ValidateValue(RuntimeHelpers.GetObjectValue(Value));
+                if (ok) {
+                    valid = ValidateValue(RuntimeHelpers.GetObjectValue(Value));
                 }
-                if (!flag) {
+                if (!valid) {
                     if (_InValidateMessage == null) {
                         _InValidateMessage = RuntimeHelpers.GetObjectValue(GeneralMessage);
                     }
@@ -312,7 +312,7 @@ namespace oblaDor.Validators
                     }
                 }
             }
-            return flag;
+            return valid;
         }
 
         public override bool Validate(object Value, DataRow DetailRow)
@@ -322,201 +322,197 @@ namespace oblaDor.Validators
 
         private bool ValidateValue(object Value)
         {
-            bool flag = true;
+            bool valid = true;
             if (_BasicType == typeof(byte)) {
-                flag = ValidateByteValue(RuntimeHelpers.GetObjectValue(Value));
+                valid = ValidateByteValue(RuntimeHelpers.GetObjectValue(Value));
             }
             if (_BasicType == typeof(short)) {
-                flag = ValidateInt16Value(RuntimeHelpers.GetObjectValue(Value));
+                valid = ValidateInt16Value(RuntimeHelpers.GetObjectValue(Value));
             }
             if (_BasicType == typeof(int)) {
-                flag = ValidateInt32Value(RuntimeHelpers.GetObjectValue(Value));
+                valid = ValidateInt32Value(RuntimeHelpers.GetObjectValue(Value));
             }
             if (_BasicType == typeof(long)) {
-                flag = ValidateInt64Value(RuntimeHelpers.GetObjectValue(Value));
+                valid = ValidateInt64Value(RuntimeHelpers.GetObjectValue(Value));
             }
-            if (flag && decimal.Compare(Convert.ToDecimal(Convert.ToInt64(RuntimeHelpers.GetObjectValue(Value))),
+            if (valid && decimal.Compare(Convert.ToDecimal(Convert.ToInt64(RuntimeHelpers.GetObjectValue(Value))),
                     Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value))) !=
                 0) {
-                flag = false;
+                valid = false;
                 _InValidateMessage = RuntimeHelpers.GetObjectValue(_IsDecimalMessage);
             }
-            return flag;
+            return valid;
         }
 
         private bool ValidateByteValue(object Value)
         {
-            bool flag = true;
-            byte b = 0;
-            bool flag2 = true;
+            bool valid = true;
+            byte tempValue = 0;
+            bool ok = true;
             try {
-                b = Convert.ToByte(RuntimeHelpers.GetObjectValue(Value));
+                tempValue = Convert.ToByte(RuntimeHelpers.GetObjectValue(Value));
             } catch (Exception ex) {
-                Exception ex2 = ex;
-                flag = false;
-                if (ex2 is OverflowException) {
+                valid = false;
+                if (ex is OverflowException) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 } else {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             }
-            if (flag) {
-                if (!ZeroAllowed && (int)b == 0) {
+            if (valid) {
+                if (!ZeroAllowed && tempValue == 0) {
                     _IsZero = true;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_IsZeroMessage);
-                    flag = false;
+                    valid = false;
                 }
-                if (ZeroAllowed && (int)b == 0) {
+                if (ZeroAllowed && tempValue == 0) {
                     _IsZero = true;
-                    flag2 = false;
+                    ok = false;
                 }
             }
-            if (flag2) {
-                if (flag && (long)b < _LowerBound) {
-                    flag = false;
+            if (ok) {
+                if (valid && tempValue < _LowerBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
-                if (flag && (long)b > _UpperBound) {
-                    flag = false;
+                if (valid && tempValue > _UpperBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
             }
-            return flag;
+            return valid;
         }
 
         private bool ValidateInt16Value(object Value)
         {
-            bool flag = true;
-            short num = 0;
-            bool flag2 = true;
+            bool valid = true;
+            short tempValue = 0;
+            bool ok = true;
             try {
-                num = Convert.ToInt16(RuntimeHelpers.GetObjectValue(Value));
-                decimal num2 = Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value));
-                decimal num3 = Convert.ToDecimal(Convert.ToInt16(num2));
-                if (decimal.Compare(num2, num3) != 0) {
+                tempValue = Convert.ToInt16(RuntimeHelpers.GetObjectValue(Value));
+                decimal decimalValue = Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value));
+                decimal roundedValue = Convert.ToDecimal(Convert.ToInt16(decimalValue));
+                if (decimal.Compare(decimalValue, roundedValue) != 0) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             } catch (Exception ex) {
-                Exception ex2 = ex;
-                flag = false;
-                if (ex2 is OverflowException) {
+                valid = false;
+                if (ex is OverflowException) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 } else {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             }
-            if (flag) {
-                if (!ZeroAllowed && (int)num == 0) {
+            if (valid) {
+                if (!ZeroAllowed && tempValue == 0) {
                     _IsZero = true;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_IsZeroMessage);
-                    flag = false;
+                    valid = false;
                 }
-                if (ZeroAllowed && (int)num == 0) {
+                if (ZeroAllowed && tempValue == 0) {
                     _IsZero = true;
-                    flag2 = false;
+                    ok = false;
                 }
             }
-            if (flag2) {
-                if (flag && (long)num < _LowerBound) {
-                    flag = false;
+            if (ok) {
+                if (valid && tempValue < _LowerBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
-                if (flag && (long)num > _UpperBound) {
-                    flag = false;
+                if (valid && tempValue > _UpperBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
             }
-            return flag;
+            return valid;
         }
 
         private bool ValidateInt32Value(object Value)
         {
-            bool flag = true;
-            int num = 0;
-            bool flag2 = true;
+            bool valid = true;
+            int tempValue = 0;
+            bool ok = true;
             try {
-                num = Convert.ToInt32(RuntimeHelpers.GetObjectValue(Value));
-                decimal num2 = Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value));
-                decimal num3 = Convert.ToDecimal(Convert.ToInt32(num2));
-                if (decimal.Compare(num2, num3) != 0) {
+                tempValue = Convert.ToInt32(RuntimeHelpers.GetObjectValue(Value));
+                decimal decimalValue = Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value));
+                decimal roundedValue = Convert.ToDecimal(Convert.ToInt32(decimalValue));
+                if (decimal.Compare(decimalValue, roundedValue) != 0) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             } catch (Exception ex) {
-                Exception ex2 = ex;
-                flag = false;
-                if (ex2 is OverflowException) {
+                valid = false;
+                if (ex is OverflowException) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 } else {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             }
-            if (flag) {
-                if (!ZeroAllowed && num == 0) {
+            if (valid) {
+                if (!ZeroAllowed && tempValue == 0) {
                     _IsZero = true;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_IsZeroMessage);
-                    flag = false;
+                    valid = false;
                 }
-                if (ZeroAllowed && num == 0) {
+                if (ZeroAllowed && tempValue == 0) {
                     _IsZero = true;
-                    flag2 = false;
+                    ok = false;
                 }
             }
-            if (flag2) {
-                if (flag && (long)num < _LowerBound) {
-                    flag = false;
+            if (ok) {
+                if (valid && tempValue < _LowerBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
-                if (flag && (long)num > _UpperBound) {
-                    flag = false;
+                if (valid && tempValue > _UpperBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
             }
-            return flag;
+            return valid;
         }
 
         private bool ValidateInt64Value(object Value)
         {
-            bool flag = true;
-            long num = 0L;
-            bool flag2 = true;
+            bool valid = true;
+            long tempValue = 0L;
+            bool ok = true;
             try {
-                num = Convert.ToInt64(RuntimeHelpers.GetObjectValue(Value));
-                decimal num2 = Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value));
-                decimal num3 = Convert.ToDecimal(Convert.ToInt64(num2));
-                if (decimal.Compare(num2, num3) != 0) {
+                tempValue = Convert.ToInt64(RuntimeHelpers.GetObjectValue(Value));
+                decimal decimalValue = Convert.ToDecimal(RuntimeHelpers.GetObjectValue(Value));
+                decimal roundedValue = Convert.ToDecimal(Convert.ToInt64(decimalValue));
+                if (decimal.Compare(decimalValue, roundedValue) != 0) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             } catch (Exception ex) {
-                Exception ex2 = ex;
-                flag = false;
-                if (ex2 is OverflowException) {
+                valid = false;
+                if (ex is OverflowException) {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 } else {
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_ContentsInvalidCharsMessage);
                 }
             }
-            if (flag) {
-                if (!ZeroAllowed && num == 0L) {
+            if (valid) {
+                if (!ZeroAllowed && tempValue == 0L) {
                     _IsZero = true;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_IsZeroMessage);
-                    flag = false;
+                    valid = false;
                 }
-                if (ZeroAllowed && num == 0L) {
+                if (ZeroAllowed && tempValue == 0L) {
                     _IsZero = true;
-                    flag2 = false;
+                    ok = false;
                 }
             }
-            if (flag2) {
-                if (flag && num < _LowerBound) {
-                    flag = false;
+            if (ok) {
+                if (valid && tempValue < _LowerBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
-                if (flag && num > _UpperBound) {
-                    flag = false;
+                if (valid && tempValue > _UpperBound) {
+                    valid = false;
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(_NotInRangeMessage);
                 }
             }
-            return flag;
+            return valid;
         }
 
         public override Validator Clone()

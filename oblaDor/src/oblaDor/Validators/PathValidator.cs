@@ -154,7 +154,7 @@ namespace oblaDor.Validators
         public override bool Validate(object Value)
         {
             bool result = true;
-            bool flag = true;
+            bool checkPath = true;
             if (this.GeneralMessage == null)
             {
                 throw new ArgumentException("General-Message wurde nicht angegeben!");
@@ -174,9 +174,9 @@ namespace oblaDor.Validators
                 {
                     result = false;
                 }
-                flag = false;
+                checkPath = false;
             }
-            if (flag)
+            if (checkPath)
             {
                 result = false;
                 try

@@ -542,11 +542,11 @@ namespace oblaDor.Web
                 bool Handled = false;
                 if (Node.NodeType == XmlNodeType.Element)
                 {
-                    string CurrentClementName = Node.Name;
+                    string CurrentElementName = Node.Name;
 
                     if (!MetaDataAlreadyRead)
                     {
-                        switch (CurrentClementName ?? "")
+                        switch (CurrentElementName ?? "")
                         {
                             case "statuscode":
                                 {
@@ -619,7 +619,7 @@ namespace oblaDor.Web
                     }
                     if (MetaDataAlreadyRead)
                     {
-                        switch (CurrentClementName ?? "")
+                        switch (CurrentElementName ?? "")
                         {
                             case "MandateID":
                                 {
