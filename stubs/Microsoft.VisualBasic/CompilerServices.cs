@@ -65,22 +65,6 @@ namespace Microsoft.VisualBasic.CompilerServices
                 : string.CompareOrdinal(Left ?? "", Right ?? "");
             return Math.Sign(result);
         }
-
-        /// <summary>Der VB-Operator &amp;: verkettet die Textdarstellung beider Werte.</summary>
-        public static object ConcatenateObject(object Left, object Right)
-        {
-            return Conversions.ToString(Left) + Conversions.ToString(Right);
-        }
-
-        /// <summary>Der VB-Operator + mit Object: zwei Texte werden verkettet, sonst addiert.</summary>
-        public static object AddObject(object Left, object Right)
-        {
-            if ((Left == null || Left is string) && (Right == null || Right is string))
-            {
-                return (string)Left + (string)Right;
-            }
-            return Convert.ToDouble(Left, CultureInfo.CurrentCulture) + Convert.ToDouble(Right, CultureInfo.CurrentCulture);
-        }
     }
 
     public sealed class ProjectData

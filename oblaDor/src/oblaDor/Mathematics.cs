@@ -12,9 +12,9 @@ namespace oblaDor
         {
             int ret_Val;
             if (Convert.ToBoolean(HiByte & 0x80))
-                ret_Val = Convert.ToInt32(((HiByte & 0x7F) * 256) | LoByte | 0x8000);
+                ret_Val = ((HiByte & 0x7F) * 256) | LoByte | 0x8000;
             else
-                ret_Val = Convert.ToInt32((HiByte * 256) | LoByte);
+                ret_Val = (HiByte * 256) | LoByte;
             return ret_Val;
         }
 
@@ -41,14 +41,13 @@ namespace oblaDor
                 retVal = 0.0;
             if (NetAmount - retVal < Round)
                 retVal = NetAmount;
-            retVal = Math.Round(retVal, 2);
-            return retVal;
+            return Math.Round(retVal, 2);
         }
 
         [Obsolete("The method GetRandom was not taken over to Ixnovia.Math.Mathfunctions.")]
         public static int GetRandom(int minimum, int maximum)
         {
-            return (int)Math.Floor((double)((maximum - minimum + 1) * VBMath.Rnd())) + minimum;
+            return (int)Math.Floor((maximum - minimum + 1) * VBMath.Rnd()) + minimum;
         }
 
         [Obsolete("The method Int32ToBin was not taken over to Ixnovia.Math.Mathfunctions.")]

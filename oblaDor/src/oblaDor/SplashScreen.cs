@@ -112,7 +112,7 @@ namespace oblaDor
             AutoScaleDimensions = new SizeF(6f, 13f);
             AutoScaleMode = AutoScaleMode.Font;
             BackColor = Color.White;
-            BackgroundImage = (Image)My.Resources.Resources.ixnovia_SplashScreen1;
+            BackgroundImage = My.Resources.Resources.ixnovia_SplashScreen1;
             BackgroundImageLayout = ImageLayout.None;
             ClientSize = new Size(722, 622);
             Controls.Add(lblLicenceInfo);
@@ -312,7 +312,7 @@ namespace oblaDor
             {
                 MyTimer.Enabled = false;
                 MyTimer.BeginInit();
-                MyTimer.Interval = Convert.ToDouble(MyAutoCloseSeconds * 1000);
+                MyTimer.Interval = MyAutoCloseSeconds * 1000;
                 MyTimer.EndInit();
                 MyTimer.AutoReset = true;
                 MyTimer.Enabled = true;

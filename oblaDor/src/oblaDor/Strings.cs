@@ -480,8 +480,6 @@ namespace oblaDor
         [System.Obsolete("New method ReplaceCaseUnsensitive in Ixnovia.Strings.Stringfunctions under the region \"Remove or Replace something from a text\".")]
         public static string ReplaceCaseUnsensitive(string searchValue, string newValue, string text)
         {
-            string functionReturnValue;
-
             string ResultValue = text;
             bool DoRepace = true;
             if (text == null || text.Length == 0)
@@ -532,8 +530,7 @@ namespace oblaDor
                 ResultValue = text;
             }
 
-            functionReturnValue = ResultValue;
-            return functionReturnValue;
+            return ResultValue;
 
         }
     }

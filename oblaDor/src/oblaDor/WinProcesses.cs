@@ -91,7 +91,7 @@ namespace oblaDor
                 foreach (ManagementObject oMgmt in S.Get())
                 {
                     String[] sArgs = new string[2]; //0=User,1=Domain
-                    oMgmt.InvokeMethod("GetOwner", (object[])sArgs);
+                    oMgmt.InvokeMethod("GetOwner", sArgs);
                     if (sArgs[0] != null)
                     {
                         Besitzer = sArgs[0].ToString();

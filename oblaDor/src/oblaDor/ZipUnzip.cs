@@ -90,9 +90,8 @@ namespace oblaDor
                                     if (OriginalName != "")
                                     {   // Umbenennung nötig
                                         string entpackt = GetNextFileName(TargetFolder, CurrentFileName);
-                                        string temp = CurrentFileName;
-                                        System.IO.File.Copy(TargetFolder + @"\" + temp, TargetFolder + @"\" + entpackt);
-                                        System.IO.File.Delete(TargetFolder + @"\" + temp);
+                                        System.IO.File.Copy(TargetFolder + @"\" + CurrentFileName, TargetFolder + @"\" + entpackt);
+                                        System.IO.File.Delete(TargetFolder + @"\" + CurrentFileName);
                                         System.IO.File.Copy(TargetFolder + @"\" + TempName, TargetFolder + @"\" + OriginalName);
                                         System.IO.File.Delete(TargetFolder + @"\" + TempName);
                                         CurrentFileName = entpackt;     // in CurrentFileName liegt jetzt der Name des entpackenden Files.
@@ -147,8 +146,7 @@ namespace oblaDor
             if (ExtractedFiles.Count > 0)
             {
                 Result = new string[ExtractedFiles.Count];
-                var loopTo = ExtractedFiles.Count - 1;
-                for (int i = 0; i <= loopTo; i++)
+                for (int i = 0; i < ExtractedFiles.Count; i++)
                     Result[i] = ExtractedFiles[i];
             }
             return Result;
@@ -259,7 +257,6 @@ namespace oblaDor
             }
             catch (System.Exception ex)
             {
-                System.Exception exc = ex;
                 // in jedem Fall Close und Zips löschen
                 if (ZipStream != null)
                 {
@@ -268,7 +265,7 @@ namespace oblaDor
                 }
                 if (System.IO.File.Exists(ZipFileFullName))
                     System.IO.File.Delete(ZipFileFullName);
-                throw exc;
+                throw ex;
             }
         }
 

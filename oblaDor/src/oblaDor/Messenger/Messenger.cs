@@ -344,10 +344,7 @@ namespace oblaDor
 
         public MsgBoxResult Show(string[] args)
         {
-            MsgBoxResult Result =
-                Interaction.MsgBox(this.Text(args), (MsgBoxStyle)(MyMessageRow.MsgBoxButtons + MyMessageRow.MsgBoxSymbol + MyMessageRow.MsgBoxDefaultButtons + MyMessageRow.MsgBoxModus), MyMessageRow.Caption + " - Nr.:" + MyMessageRow.ID.ToString());
-
-            return Result;
+            return Interaction.MsgBox(this.Text(args), (MsgBoxStyle)(MyMessageRow.MsgBoxButtons + MyMessageRow.MsgBoxSymbol + MyMessageRow.MsgBoxDefaultButtons + MyMessageRow.MsgBoxModus), MyMessageRow.Caption + " - Nr.:" + MyMessageRow.ID.ToString());
         }
 
         public string Text(string[] args)

@@ -504,9 +504,8 @@ namespace oblaDor.Validators
             catch (Exception ex)
             {
                 Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
-                Exception exception = ex;
                 // Overflow weist immer auf Verletzung des Wertebereich hin
-                if (exception is OverflowException)
+                if (ex is OverflowException)
                 {
                     valid = false;
                     _InValidateMessage = _NotInRangeMessage;
@@ -595,9 +594,8 @@ namespace oblaDor.Validators
             catch (Exception ex)
             {
                 Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
-                Exception exception = ex;
                 // Overflow weist immer auf Verletzung des Wertebereich hin
-                if (exception is OverflowException)
+                if (ex is OverflowException)
                 {
                     valid = false;
                     _InValidateMessage = _NotInRangeMessage;

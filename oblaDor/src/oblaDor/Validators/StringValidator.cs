@@ -430,11 +430,9 @@ namespace oblaDor.Validators
                     {
                         if (Operators.CompareString(_ErrorText, "", false) != 0)
                         {
-                            string text = _ErrorText;
-                            _ErrorText = text + ",";
+                            _ErrorText += ",";
                         }
-                        string text2 = _ErrorText;
-                        _ErrorText = text2 + InvalidCharDescription;
+                        _ErrorText += InvalidCharDescription;
                     }
                 }
             }
@@ -486,11 +484,9 @@ namespace oblaDor.Validators
                     {
                         if (Operators.CompareString(_ErrorText, "", false) != 0)
                         {
-                            string text = _ErrorText;
-                            _ErrorText = text + ",";
+                            _ErrorText += ",";
                         }
-                        string text2 = _ErrorText;
-                        _ErrorText = text2 + InvalidCharDescription;
+                        _ErrorText += InvalidCharDescription;
                     }
                 }
             }

@@ -71,23 +71,17 @@ namespace oblaDor.Validators
             }
             _IsEmpty = false;
             _InValidateMessage = null;
-            var argValidatingEvent = Validating;
-            argValidatingEvent?.Invoke();
+            Validating?.Invoke();
 
             if (Bypasses != null & Value != null)
             {
+                foreach (string ByPassValue in Bypasses)
                 {
-                    var withBlock = Bypasses;
-                    var loopTo = withBlock.GetEnumerator();
-                    while (loopTo.MoveNext())
+                    if (Operators.CompareString(Value.ToString(), ByPassValue, false) == 0)
                     {
-                        string ByPassValue = loopTo.Current;
-                        if (Operators.CompareString(Value.ToString(), ByPassValue, false) == 0)
-                        {
-                            IsValid = true;
-                            Check = false;
-                            break;
-                        }
+                        IsValid = true;
+                        Check = false;
+                        break;
                     }
                 }
             }
@@ -137,14 +131,12 @@ namespace oblaDor.Validators
                     _InValidateMessage = RuntimeHelpers.GetObjectValue(GeneralMessage);
                 }
 
-                var argInvalidatedEvent = Invalidated;
-                argInvalidatedEvent?.Invoke();
+                Invalidated?.Invoke();
             }
             else
             {
                 _InValidateMessage = null;
-                var argValidatedEvent = Validated;
-                argValidatedEvent?.Invoke();
+                Validated?.Invoke();
             }
 
             return IsValid;

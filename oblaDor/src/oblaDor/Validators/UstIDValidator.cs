@@ -105,9 +105,7 @@ namespace oblaDor.Validators
         {
             get
             {
-                string result = default(string);
-                result = _ErrorText;
-                return result;
+                return _ErrorText;
             }
         }
 
@@ -115,9 +113,7 @@ namespace oblaDor.Validators
         {
             get
             {
-                object result = default(object);
-                result = _IsEmptyMessage;
-                return result;
+                return _IsEmptyMessage;
             }
             set
             {
@@ -129,9 +125,7 @@ namespace oblaDor.Validators
         {
             get
             {
-                object result = default(object);
-                result = _InValidateMessage;
-                return result;
+                return _InValidateMessage;
             }
         }
 
@@ -139,9 +133,7 @@ namespace oblaDor.Validators
         {
             get
             {
-                string result = default(string);
-                result = _EUCountryCodeISO2;
-                return result;
+                return _EUCountryCodeISO2;
             }
         }
 
@@ -152,7 +144,6 @@ namespace oblaDor.Validators
 
         public override bool Validate(object Value)
         {
-            bool result = default(bool);
             bool ReturnValue = true;
             bool ContinueVal = true;
             string UstIDMainValue = "";
@@ -204,7 +195,6 @@ namespace oblaDor.Validators
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
                     ReturnValue = false;
                     ContinueVal = false;
                     _ErrorText = "Die Ust-ID ist nicht prüffähig.";
@@ -368,7 +358,6 @@ namespace oblaDor.Validators
                                 catch (Exception ex2)
                                 {
                                     ProjectData.SetProjectError(ex2);
-                                    Exception e2 = ex2;
                                     ReturnValue = false;
                                     ProjectData.ClearProjectError();
                                 }
@@ -448,7 +437,6 @@ namespace oblaDor.Validators
                                 catch (Exception ex3)
                                 {
                                     ProjectData.SetProjectError(ex3);
-                                    Exception e3 = ex3;
                                     ReturnValue = false;
                                     ProjectData.ClearProjectError();
                                 }
@@ -470,7 +458,6 @@ namespace oblaDor.Validators
                                 catch (Exception ex4)
                                 {
                                     ProjectData.SetProjectError(ex4);
-                                    Exception e4 = ex4;
                                     ReturnValue = false;
                                     ProjectData.ClearProjectError();
                                 }
@@ -944,8 +931,7 @@ namespace oblaDor.Validators
             {
                 _EUCountryCodeISO2 = UstIDCountry;
             }
-            result = ReturnValue;
-            return result;
+            return ReturnValue;
         }
 
         public override Validator Clone()

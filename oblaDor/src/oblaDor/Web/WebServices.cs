@@ -344,7 +344,6 @@ namespace oblaDor.Web
                                 catch (Exception ex)
                                 {
                                     ProjectData.SetProjectError(ex);
-                                    Exception Exeption = ex;
                                     ProjectData.ClearProjectError();
                                 }
 
@@ -361,7 +360,6 @@ namespace oblaDor.Web
                                 catch (Exception ex)
                                 {
                                     ProjectData.SetProjectError(ex);
-                                    Exception Exeption = ex;
                                     ProjectData.ClearProjectError();
                                 }
 
@@ -397,7 +395,7 @@ namespace oblaDor.Web
 
             // Verarbeitungsdaten zusammenbauen
             XMLString = "<?xml version=\"1.0\" standalone=\"yes\"?>";
-            XMLString = Conversions.ToString(Operators.AddObject(XMLString, "<NexusSessionDataSet>"));
+            XMLString = XMLString + "<NexusSessionDataSet>";
             foreach (BillingInfo BillingItem in Billings)
             {
                 if (CurrentBillingMonth == 0)
@@ -416,7 +414,7 @@ namespace oblaDor.Web
                 {
                     throw new ApplicationException("Abrechungsdaten haben unterschiedliche Jahre");
                 }
-                XMLString = Conversions.ToString(Operators.ConcatenateObject(XMLString, "<tabExportLog>"));
+                XMLString = XMLString + "<tabExportLog>";
                 XMLString = XMLString + "<ExportLogID>" + CurrentLogID + "</ExportLogID>";
                 XMLString = XMLString + "<MandateID>" + Conversions.ToString(BillingItem.MandateID) + "</MandateID>";
                 XMLString = XMLString + "<WebObjectID>" + Conversions.ToString(BillingItem.SourceObjectID) + "</WebObjectID>";
@@ -425,13 +423,13 @@ namespace oblaDor.Web
                 XMLString = XMLString + "<BookingDate>" + Strings.Format(BillingItem.BookingDate, "yyyy-MM-dd") + "T00:00:00+01:00</BookingDate>";
                 XMLString = XMLString + "<BookingTypeID>" + Conversions.ToString(BillingItem.BookingTypeID) + "</BookingTypeID>";
                 XMLString = XMLString + "<ExportedBookings>" + Conversions.ToString(BillingItem.BillingBookings) + "</ExportedBookings>";
-                XMLString = Conversions.ToString(Operators.ConcatenateObject(XMLString, "</tabExportLog>"));
+                XMLString = XMLString + "</tabExportLog>";
 
                 BillingCount = checked(BillingCount + BillingItem.BillingBookings);
                 BillingCountRow = checked(BillingCountRow + 1);
                 CurrentLogID = checked(CurrentLogID + 1);
             }
-            XMLString = Conversions.ToString(Operators.ConcatenateObject(XMLString, "</NexusSessionDataSet>"));
+            XMLString = XMLString + "</NexusSessionDataSet>";
 
             // An Webservice schicken
             var IxnoviaRequest = GetWebService();
