@@ -5,7 +5,7 @@ using DateTime = System.DateTime;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O3: oblaDor.DateTime (die NIST-Zeit prüft tests/Web).</summary>
+    /// <summary>oblaDor.DateTime (die NIST-Zeit prüft tests/Web).</summary>
     public class DateTimeTests : OblaDorTest
     {
         [Theory]
@@ -17,13 +17,13 @@ namespace Tests.OblaDor
         [InlineData(2026, 1, 1, 1)]
         [InlineData(2027, 1, 1, 53)]
         [InlineData(2024, 6, 15, 24)]
-        public void O3_CalendarWeek_AtYearEnds(int year, int month, int day, int week)
+        public void CalendarWeek_AtYearEnds(int year, int month, int day, int week)
         {
             Assert.Equal(week, Dates.CalendarWeek(new DateTime(year, month, day)));
         }
 
         [Fact]
-        public void O3_CalendarWeek_IsTheIsoWeekOfEveryDay()
+        public void CalendarWeek_IsTheIsoWeekOfEveryDay()
         {
             var calendar = new System.Globalization.GregorianCalendar();
             for (DateTime day = new DateTime(2000, 1, 1); day.Year <= 2040; day = day.AddDays(1))
@@ -35,7 +35,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O3_MonthsAndPeriods()
+        public void MonthsAndPeriods()
         {
             Assert.Equal("März", Dates.GetMonthName(3));
             Assert.Equal(3, Dates.GetMonthNo("märz"));
@@ -52,7 +52,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O3_FiscalYearsOfABookingPeriod()
+        public void FiscalYearsOfABookingPeriod()
         {
             var years = Dates.GetFiscalYearsFromBookingPeriod(1, 7, new DateTime(2023, 3, 1), new DateTime(2024, 8, 31));
             Assert.Equal(new[] { new DateTime(2022, 7, 1), new DateTime(2023, 7, 1), new DateTime(2024, 7, 1) }, years.Select(y => y.DateFrom));
@@ -61,7 +61,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O3_RangesTimesAndSqlDates()
+        public void RangesTimesAndSqlDates()
         {
             var march = new Dates.DateRange { DateFrom = new DateTime(2024, 3, 1), DateTo = new DateTime(2024, 3, 31) };
             var spring = new Dates.DateRange { DateFrom = new DateTime(2024, 3, 20), DateTo = new DateTime(2024, 5, 31) };

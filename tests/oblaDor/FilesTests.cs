@@ -4,11 +4,11 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O4: oblaDor.Files (Revisionen im Dateinamen: Name_R3.ext).</summary>
+    /// <summary>oblaDor.Files (Revisionen im Dateinamen: Name_R3.ext).</summary>
     public class FilesTests : OblaDorTest
     {
         [Fact]
-        public void O4_PathAdjustAndSplitFileName()
+        public void PathAdjustAndSplitFileName()
         {
             Assert.Equal(@"C:\Daten", Files.PathAdjust(@"C:\Daten\"));
             Assert.Equal("/tmp", Files.PathAdjust("/tmp/"));
@@ -23,7 +23,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O4_NextRevisionFileName()
+        public void NextRevisionFileName()
         {
             string report = Path.Combine(Dir, "Bericht.pdf");
             Assert.Equal(report, Files.GetNextRevisionFileName(report));

@@ -5,11 +5,11 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O5: oblaDor.Mathematics.</summary>
+    /// <summary>oblaDor.Mathematics.</summary>
     public class MathematicsTests
     {
         [Fact]
-        public void O5_WordsBitsAndNetShare()
+        public void WordsBitsAndNetShare()
         {
             Assert.Equal(0x1234, Mathematics.Bytes2Word(0x12, 0x34));
             Assert.Equal(0x8001, Mathematics.Bytes2Word(0x80, 0x01));
@@ -22,7 +22,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O5_GetRandom_StaysInRange()
+        public void GetRandom_StaysInRange()
         {
             int[] values = Enumerable.Range(0, 200).Select(i => Mathematics.GetRandom(1, 6)).ToArray();
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, values.Distinct().OrderBy(v => v));

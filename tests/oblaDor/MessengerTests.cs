@@ -7,13 +7,13 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O6: der Messenger mit einer Meldungsdatei, wie das Programm sie lädt.</summary>
+    /// <summary>der Messenger mit einer Meldungsdatei, wie das Programm sie lädt.</summary>
     public class MessengerTests : OblaDorTest
     {
         private readonly Messenger _messenger = new Messenger(StandIn.DataFile("oblaDorMessages.xml"));
 
         [Fact]
-        public void O6_MessageTextFillsArguments()
+        public void MessageTextFillsArguments()
         {
             Message message = _messenger[1];
             Assert.Equal("Die Datei a.xml konnte nicht gelesen werden (gesperrt). Erneut versuchen?", message.Text("a.xml", "gesperrt"));
@@ -29,14 +29,14 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O6_UnknownMessageThrows()
+        public void UnknownMessageThrows()
         {
             Assert.Equal("Message mit ID 99 nicht gefunden!", Assert.Throws<System.ArgumentException>(() => _messenger[99]).Message);
             Assert.Throws<FileNotFoundException>(() => new Messenger(Path.Combine(Dir, "fehlt.xml")));
         }
 
         [Fact]
-        public void O6_ShowAsksTheUser()
+        public void ShowAsksTheUser()
         {
             string title = null;
             using (Answer(f => f.Text.StartsWith("Datenbank"), f => { title = f.Text; f.DialogResult = System.Windows.Forms.DialogResult.No; }))

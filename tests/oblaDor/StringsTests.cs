@@ -5,13 +5,13 @@ using Strings = oblaDor.Strings;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O2: oblaDor.Strings.</summary>
+    /// <summary>oblaDor.Strings.</summary>
     public class StringsTests : OblaDorTest
     {
         private static readonly byte[] Key = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31, 32 };
 
         [Fact]
-        public void O2_EncryptDecrypt_RoundTripWithFreshIV()
+        public void EncryptDecrypt_RoundTripWithFreshIV()
         {
             string first = Strings.EncryptString(Key, "Passwort äöü 123");
             Assert.NotEqual(first, Strings.EncryptString(Key, "Passwort äöü 123"));
@@ -33,13 +33,13 @@ namespace Tests.OblaDor
         [InlineData("15.03.2024", "15.03.2024")]
         [InlineData("12345", "")]
         [InlineData("12x", "")]
-        public void O2_NormalizeDate_FillsDefaults(string entry, string expected)
+        public void NormalizeDate_FillsDefaults(string entry, string expected)
         {
             Assert.Equal(expected, Strings.NormalizeDate(entry, 3, 2024));
         }
 
         [Fact]
-        public void O2_NormalizeDate_RejectsInvalidDefaults()
+        public void NormalizeDate_RejectsInvalidDefaults()
         {
             Assert.Throws<Strings.NormalizeDateFailedException>(() => Strings.NormalizeDate("5", 13, 2024));
             var ex = Assert.Throws<Strings.NormalizeDateFailedException>(() => Strings.NormalizeDate("5", 3, 1899));
@@ -48,7 +48,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O2_SplitReplaceAndNames()
+        public void SplitReplaceAndNames()
         {
             Assert.Equal(new List<string> { "a", "b", "c" }, Strings.Split(" a ;b,,c", new[] { ";", ",", "" }, false, true, true));
             Assert.Equal(new List<string> { "a", ";;", "b" }, Strings.Split("a;;b", new[] { ";", ";;" }, true, true, true));

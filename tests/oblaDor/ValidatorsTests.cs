@@ -4,11 +4,11 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O1: die Validatoren, wie die Einstellungen sie verwenden (Meldungsnummern als Meldungen).</summary>
+    /// <summary>die Validatoren, wie die Einstellungen sie verwenden (Meldungsnummern als Meldungen).</summary>
     public class ValidatorsTests : OblaDorTest
     {
         [Fact]
-        public void O1_IBAN_ChecksDigitsLengthAndCountry()
+        public void IBAN_ChecksDigitsLengthAndCountry()
         {
             var v = new IBANValidator("IBAN") { GeneralMessage = 1, EmptyAllowed = false, IsEmptyMessage = 2 };
             Assert.True(v.Validate("DE89370400440532013000"));
@@ -23,7 +23,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_TaricNo_EightTenOrElevenDigits()
+        public void TaricNo_EightTenOrElevenDigits()
         {
             var v = new TaricNoValidator("TARIC") { GeneralMessage = 1, IsEmptyMessage = 2, Bypasses = new System.Collections.Generic.List<string> { "-" } };
             Assert.True(v.Validate("84713000"));
@@ -39,7 +39,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_UstID_RulesPerCountry()
+        public void UstID_RulesPerCountry()
         {
             var v = new UstIDValidator("UStID") { GeneralMessage = 1 };
             Assert.True(v.Validate("DE123456789"));
@@ -57,7 +57,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_Integer_RangeZeroDecimalsAndInvalidChars()
+        public void Integer_RangeZeroDecimalsAndInvalidChars()
         {
             var v = new IntegerValidator("DatevBeraterNr") { BasicType = typeof(int), GeneralMessage = 6, LowerBound = 1001, UpperBound = 99999999, IsEmptyMessage = 1, IsZeroMessage = 2, NotInRangeMessage = 3, ContentsInvalidCharsMessage = 4 };
             Assert.True(v.Validate("12345"));
@@ -78,7 +78,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_Decimal_DecimalPlacesAndZero()
+        public void Decimal_DecimalPlacesAndZero()
         {
             var v = new DecimalValidator("Betrag") { BasicType = typeof(decimal), GeneralMessage = 1, MaxDecimalPlaces = 2, IsZeroMessage = 2, MaxDecPlacesExceededMessage = 3 };
             Assert.True(v.Validate("1234,56"));
@@ -91,7 +91,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_String_LengthAndForbiddenChars()
+        public void String_LengthAndForbiddenChars()
         {
             var v = new StringValidator("Kürzel") { GeneralMessage = 1, MaxLength = 6, MinLength = 2, NotAllowedChars = new[] { ';', ' ' }, MinLengthExceededMessage = 2, MaxLengthExceededMessage = 3, ContentsInvalidCharsMessage = 4 };
             Assert.True(v.Validate("AB-12"));
@@ -110,7 +110,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_Text_AllowedWords()
+        public void Text_AllowedWords()
         {
             var v = new TextValidator("Seite") { GeneralMessage = 1, AllowedWords = new[] { "Soll", "Haben" } };
             Assert.True(v.Validate("soll"));
@@ -124,7 +124,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O1_Path_MustExist()
+        public void Path_MustExist()
         {
             var v = new PathValidator("Datenpfad") { GeneralMessage = 1 };
             Assert.True(v.Validate(Dir));

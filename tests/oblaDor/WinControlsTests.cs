@@ -7,14 +7,14 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O11: SplashScreen, Datumsauswahl mit Kalenderwoche und Passwortdialog.</summary>
+    /// <summary>SplashScreen, Datumsauswahl mit Kalenderwoche und Passwortdialog.</summary>
     public class WinControlsTests : OblaDorTest
     {
         private static string TextOf(Form form, string name) => form.Controls[name].Visible ? form.Controls[name].Text : null;
 
 #pragma warning disable CS0618 // SplashScreen ist als veraltet markiert, das Programm zeigt es dennoch
         [Fact]
-        public void O11_SplashScreenShowsProgramData()
+        public void SplashScreenShowsProgramData()
         {
             using (var splash = new SplashScreen("ELODatevCommunicator", "SN-4711", "18.7.1", "18.7.1", "", "Lizenz gültig", 0))
             {
@@ -30,7 +30,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O11_SplashScreenDefaultsAndAutoClose()
+        public void SplashScreenDefaultsAndAutoClose()
         {
             var splash = new SplashScreen("ELODatevCommunicator", "", "", "", "Beta", "", 1);
             Control progVersion = splash.Controls["lblProgVersion"], dataBaseVersion = splash.Controls["lblDataBaseVersion"];
@@ -46,7 +46,7 @@ namespace Tests.OblaDor
 #pragma warning restore CS0618
 
         [Fact]
-        public void O11_DatePickerShowsCalendarWeek()
+        public void DatePickerShowsCalendarWeek()
         {
             using (var picker = new KalenderwochenBerucksichtigter_DatePicker { Value = new System.DateTime(2021, 1, 3), Size = new Size(120, 20) })
             using (var bitmap = new Bitmap(120, 20))
@@ -65,7 +65,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O11_PasswordDialog()
+        public void PasswordDialog()
         {
             using (var dialog = new dlgGetPassword { Title = "Interner Bereich", Prompt = "Passwort interner Bereich:" })
             {

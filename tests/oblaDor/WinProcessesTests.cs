@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O10: KillProcesses beendet nur Prozesse, deren Name den gesuchten enthält.</summary>
+    /// <summary>KillProcesses beendet nur Prozesse, deren Name den gesuchten enthält.</summary>
     public class WinProcessesTests : OblaDorTest
     {
         private Process StartSleep(string name)
@@ -17,7 +17,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O10_KillProcesses_EndsOnlyTheNamedProcess()
+        public void KillProcesses_EndsOnlyTheNamedProcess()
         {
             string id = Guid.NewGuid().ToString("N");
             Process victim = StartSleep("obladorkill" + id);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O7: der XML-Datenbank-Manager, aufgerufen wie vom Programm (Datenpfad, Creator, Updater).</summary>
+    /// <summary>der XML-Datenbank-Manager, aufgerufen wie vom Programm (Datenpfad, Creator, Updater).</summary>
     public class XmlDBManagerTests : OblaDorTest
     {
         private const string Version = "18.7.1";
@@ -46,7 +46,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_CreateLockSaveCloseAndReadBack()
+        public void CreateLockSaveCloseAndReadBack()
         {
             DataSet dataSet = NewDataSet();
             using (xmlDBManager manager = NewManager(dataSet))
@@ -72,7 +72,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_LockedByAnotherComputer()
+        public void LockedByAnotherComputer()
         {
             CreateDataBase();
             using (xmlDBManager first = NewManager(NewDataSet()))
@@ -100,7 +100,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_ZipCompressionAndBackup()
+        public void ZipCompressionAndBackup()
         {
             CreateDataBase(zip: true);
             string zipFile = Path.Combine(Dir, "Test-Database.zip");
@@ -118,7 +118,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_VersionUpdateAndCountrySettings()
+        public void VersionUpdateAndCountrySettings()
         {
             CreateDataBase();
             var failed = Assert.Throws<xmlDBManager.DataBaseUpdateException>(() => NewManager(NewDataSet(), "18.8.0").Load());
@@ -129,7 +129,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_MissingDataBase()
+        public void MissingDataBase()
         {
             var manager = NewManager(NewDataSet());
             manager.ThrowExceptionWhenDataBaseNotFound = true;
@@ -140,7 +140,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_FirstStartAsksNewOrReload()
+        public void FirstStartAsksNewOrReload()
         {
             var manager = NewManager(NewDataSet());
             manager.CreateIfDoesntExist = false;
@@ -157,7 +157,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O7_ProgressFormStaysForMinimumShowTime()
+        public void ProgressFormStaysForMinimumShowTime()
         {
             using (xmlDBManager manager = NewManager(NewDataSet()))
             {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.OblaDor
 {
-    /// <summary>O8: ZipUnzip mit Dateien, Streams und der Passwortabfrage.</summary>
+    /// <summary>ZipUnzip mit Dateien, Streams und der Passwortabfrage.</summary>
     public class ZipUnzipTests : OblaDorTest
     {
         private string Write(string name, string text)
@@ -17,7 +17,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O8_ZipDeletesSourcesAndUnzipRestoresThem()
+        public void ZipDeletesSourcesAndUnzipRestoresThem()
         {
             string zip = Path.Combine(Dir, "Archiv.zip");
             ZipUnzip.Zip(zip, new[] { Write("a.txt", "Anton"), Write("b.txt", "Berta") });
@@ -36,7 +36,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O8_Streams()
+        public void Streams()
         {
             var zipped = new MemoryStream();
             ZipUnzip.Zip(new MemoryStream(Encoding.UTF8.GetBytes("Inhalt")), zipped);
@@ -47,7 +47,7 @@ namespace Tests.OblaDor
         }
 
         [Fact]
-        public void O8_EncryptedZipAsksForThePassword()
+        public void EncryptedZipAsksForThePassword()
         {
             string zip = Path.Combine(Dir, "Geheim.zip");
             using (var stream = new ZipOutputStream(File.Create(zip)) { Password = "geheim" })
