@@ -515,14 +515,14 @@ namespace Ixnovia.Application.ELODatevCommunicator
         {
             // Bestimmung des Stichtags
             // Default: Aktuelles Datum.
-            DateTime referenceTicksDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+            DateTime referenceDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
             // Falls es sich bei dem aktuellen Geschäftsjahr nicht um das aktuelle Geschäftsjahr handelt, wird der Stichtag auf den Geschäftsjahrendetermietert.
             if (fiscalYearEnd.Year < DateTime.Now.Year)
             {
-                referenceTicksDate = fiscalYearEnd;
+                referenceDate = fiscalYearEnd;
             }
 
-            return referenceTicksDate;
+            return referenceDate;
         }
 
         /// <summary>
